@@ -1,0 +1,106 @@
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Reflection;
+using System.Text.Json;
+using System.Threading.Tasks;
+
+namespace CalneDex.Rmc260.Deck;
+
+/// <summary>
+/// 업데이트 확인 — 공개 버전 정보 URL에서 버전을 받아 현재 버전과 비교한다(자동 설치 없음).
+/// </summary>
+public static class UpdateCheck
+{
+    /// <summary>앱의 현재 버전 — 어셈블리 InformationalVersion → AssemblyVersion 순.</summary>
+    public static string CurrentVersion
+    {
+        get
+        {
+            return _currentVersion;
+        }
+    }
+
+    private static readonly string _currentVersion = ReadCurrentVersion();
+
+    private static string ReadCurrentVersion()
+    {
+        string? info = Assembly.GetExecutingAssembly()
+            .GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion;
+        if (!string.IsNullOrWhiteSpace(info))
+        {
+            return info.Split('+')[0];
+        }
+        return Assembly.GetExecutingAssembly().GetName().Version?.ToString(3) ?? "0.0.0";
+    }
+
+    /// <summary>버전 정보 URL에서 버전·설치파일 URL을 받아 현재 버전과 비교한다.</summary>
+    public static async Task<UpdateInfo> LookAsync(string url)
+    {
+        var target = string.IsNullOrWhiteSpace(url) ? DefaultManifestUrl() : url;
+        try
+        {
+            using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+            string body = await client.GetStringAsync(target.Trim());
+            using JsonDocument document = JsonDocument.Parse(body);
+            JsonElement root = document.RootElement;
+            string latest = root.TryGetProperty("version", out JsonElement value) ? value.GetString() ?? "" : "";
+            string notes = root.TryGetProperty("notes", out JsonElement valueN) ? valueN.GetString() ?? "" : "";
+            string installerUrl = root.TryGetProperty("installer_url", out JsonElement valueI) ? valueI.GetString() ?? "" : "";
+            if (!Version.TryParse(Normalized(latest), out Version? l) ||
+                !Version.TryParse(Normalized(CurrentVersion), out Version? c))
+            {
+                return new UpdateInfo { Message = UiText.T("버전 형식을 해석하지 못했습니다", "Could not read the version format.") };
+            }
+            if (l <= c)
+            {
+                return new UpdateInfo { Message = UiText.T("최신 버전입니다 — v" + CurrentVersion + ".", "Up to date - v" + CurrentVersion + ".") };
+            }
+            string message = UiText.T("새 버전 가능: v" + latest + ".",
+                                      "Update available: v" + latest + ".");
+            if (notes.Length > 0) message += " - " + notes;
+            return new UpdateInfo { Message = message, DownloadUrl = installerUrl, Available = installerUrl.Length > 0 };
+        }
+        catch (Exception e) when (e is HttpRequestException or TaskCanceledException or JsonException or InvalidOperationException)
+        {
+            return new UpdateInfo { Message = UiText.T("버전 정보를 받지 못했습니다 — 네트워크를 확인하세요",
+                                                       "Unable to fetch update info - check the network.") };
+        }
+    }
+
+    private static string DefaultManifestUrl() => DeploymentSource.UpdateManifestUrl;
+
+    private static string Normalized(string b) => b.Split('.', StringSplitOptions.RemoveEmptyEntries).Length switch
+    {
+        1 => b + ".0.0",
+        2 => b + ".0",
+        _ => b,
+    };
+
+    /// <summary>설치파일을 받아 사용자 폴더 하위에 저장한다.
+    /// 받기만 하고 자동 설치하지 않는다.</summary>
+    public static async Task<string> DownloadAsync(string url)
+    {
+        var uri = new Uri(url);
+        if (uri.Scheme != Uri.UriSchemeHttps && uri.Scheme != Uri.UriSchemeHttp)
+        {
+            throw new InvalidOperationException(UiText.T("다운로드 URL이 올바르지 않음 (http/https만 허용)",
+                                                         "Invalid download URL (http/https only)"));
+        }
+        string name = Path.GetFileName(uri.LocalPath);
+        if (string.IsNullOrWhiteSpace(name))
+        {
+            name = "CalneDex_RMC260Deck_" + CurrentVersion;
+        }
+        string directory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Downloads", "CalneDex_RMC260Deck");
+        Directory.CreateDirectory(directory);
+        string destination = Path.Combine(directory, name);
+        using var client = new HttpClient { Timeout = TimeSpan.FromMinutes(5) };
+        await using Stream input = await client.GetStreamAsync(uri);
+        await using (FileStream output = File.Create(destination))
+        {
+            await input.CopyToAsync(output);
+        }
+        return destination;
+    }
+}

@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace CalneDex.Rmc260.Deck;
+
+/// <summary>
+/// vMix TCP 연결 — vMix TCP API(기본 8099)로 명령을 보낸다.
+/// 요청은 한 줄 단위이며, 연결은 유지하며 명령을 순차 전송한다.
+/// </summary>
+public sealed class VmixLink : IDisposable
+{
+    private readonly object _lock = new();
+    private readonly Queue<string> _queue = new();
+    private readonly StringBuilder _buffer = new();
+    private readonly byte[] _recvBuffer = new byte[256];
+    private TcpClient? _client;
+    private NetworkStream? _stream;
+    private string _host = DeploymentSource.DefaultHost;
+    private int _port = 8099;
+    private bool _running;
+    private bool _disposed;
+    private bool _paused;          // Hold 중 — 명령이 쌓이지 않게 막음
+
+    public event Action<string>? Failed;
+
+    private static bool IsAudioCommand(string b) =>
+        b.StartsWith("VOLUME ", StringComparison.Ordinal) ||
+        b.StartsWith("AUDIOVOLUME ", StringComparison.Ordinal) ||
+        b.StartsWith("AUDIOGAIN ", StringComparison.Ordinal) ||
+        b.StartsWith("AUDIOBALANCE ", StringComparison.Ordinal) ||
+        b.StartsWith("AUDIOMASTERVOLUME ", StringComparison.Ordinal) ||
+        b.StartsWith("FUNCTION AudioProgram", StringComparison.Ordinal) && b.Contains("Value=", StringComparison.Ordinal);
+
+    /// <summary>명령을 큐에 넣고 백그라운드에서 순차 전송한다.</summary>
+    /// <param name="replaceAudio">true면 큐에 남은 오디오 명령을 비우고 새 명령을 넣는다(마지막 값만 전송).
+    /// replaceFader와 같은 용도.</param>
+    public void Post(string host, int port, IReadOnlyList<string> commands, bool replaceFader, bool replaceAudio = false)
+    {
+        lock (_lock)
+        {
+            if (_disposed || _paused)
+            {
+                return;
+            }
+            _host = host;
+            _port = port;
+            if (replaceFader)
+            {
+                string[] kept = _queue.Where(b => !b.StartsWith("FADER_", StringComparison.Ordinal)).ToArray();
+                _queue.Clear();
+                foreach (string item in kept)
+                {
+                    _queue.Enqueue(item);
+                }
+            }
+            if (replaceAudio)
+            {
+                string[] kept = _queue.Where(b => !IsAudioCommand(b)).ToArray();
+                _queue.Clear();
+                foreach (string item in kept)
+                {
+                    _queue.Enqueue(item);
+                }
+            }
+            foreach (string c in commands)
+            {
+                _queue.Enqueue(c);
+            }
+            if (_running)
+            {
+                return;
+            }
+            _running = true;
+            _ = Task.Run(ProcessQueue);
+        }
+    }
+
+    /// <summary>true면 대기 명령을 비우고 연결을 닫으며 Post를 막는다.</summary>
+    public void Hold(bool hold)
+    {
+        lock (_lock)
+        {
+            _paused = hold;
+            if (!hold)
+            {
+                return;
+            }
+            _queue.Clear();
+            Disconnect();
+        }
+    }
+
+    public void Dispose()
+    {
+        lock (_lock)
+        {
+            _disposed = true;
+            _queue.Clear();
+            Disconnect();
+        }
+    }
+
+    private void ProcessQueue()
+    {
+        for (;;)
+        {
+            string command;
+            string host;
+            int port;
+            lock (_lock)
+            {
+                if (_disposed)
+                {
+                    _running = false;
+                    return;
+                }
+                if (_queue.Count == 0)
+                {
+                    _running = false;
+                    if (_queue.Count == 0)
+                    {
+                        return;
+                    }
+                    _running = true;
+                    continue;
+                }
+                command = _queue.Dequeue();
+                host = _host;
+                port = _port;
+            }
+            try
+            {
+                Connect(host, port);
+                Send(command);
+                string response = ReadLine();
+                if (response.IndexOf("OK", StringComparison.OrdinalIgnoreCase) < 0)
+                {
+                    throw new IOException(string.IsNullOrWhiteSpace(response) ? "응답 파싱 실패" : response);
+                }
+            }
+            catch (Exception e)
+            {
+                lock (_lock)
+                {
+                    Disconnect();
+                    if (_disposed)
+                    {
+                        _running = false;
+                        return;
+                    }
+                }
+                Failed?.Invoke(e.Message);
+            }
+        }
+    }
+
+    private void Connect(string b, int c)
+    {
+        if (_stream != null)
+        {
+            return;
+        }
+        var client = new TcpClient();
+        if (!client.ConnectAsync(b, c).Wait(TimeSpan.FromMilliseconds(800)))
+        {
+            client.Dispose();
+            throw new TimeoutException("연결 실패(800ms) — " + b + ":" + c.ToString());
+        }
+        var stream = client.GetStream();
+        stream.ReadTimeout = 800;
+        stream.WriteTimeout = 800;
+        _client = client;
+        _stream = stream;
+        _buffer.Clear();
+        string banner = ReadLine();
+        if (banner.IndexOf("OK", StringComparison.OrdinalIgnoreCase) < 0)
+        {
+            throw new IOException(string.IsNullOrWhiteSpace(banner) ? "응답 파싱 실패" : banner);
+        }
+    }
+
+    private void Send(string b)
+    {
+        byte[] data = Encoding.ASCII.GetBytes(b.Trim() + "\r\n");
+        _stream!.Write(data, 0, data.Length);
+    }
+
+    /// <summary>응답 한 줄(\r\n)을 읽는다.</summary>
+    private string ReadLine()
+    {
+        for (;;)
+        {
+            string text = _buffer.ToString();
+            int idx = text.IndexOf('\n');
+            if (idx >= 0)
+            {
+                string line = text[..idx].Trim('\r');
+                _buffer.Remove(0, idx + 1);
+                return line;
+            }
+            int count = _stream!.Read(_recvBuffer, 0, _recvBuffer.Length);
+            if (count <= 0)
+            {
+                throw new IOException("연결 끊김");
+            }
+            _buffer.Append(Encoding.ASCII.GetString(_recvBuffer, 0, count));
+        }
+    }
+
+    private void Disconnect()
+    {
+        _stream?.Dispose();
+        _stream = null;
+        _client?.Dispose();
+        _client = null;
+        _buffer.Clear();
+    }
+}
+
+/// <summary>vMix 타일 정보.</summary>
+public readonly record struct VmixTile(int Number, string Title, int Volume, bool Muted, int Gain, int Balance, bool HasAudio);
