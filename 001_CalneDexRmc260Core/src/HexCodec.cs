@@ -12,6 +12,43 @@ namespace CalneDex.Rmc260.Core;
 
 public static class HexCodec
 {
+    /// <summary>
+    /// Upper-case hex pairs joined by the separator: 165 and 90 give "A5 5A", or "A55A" with "".
+    /// </summary>
+    public static string Format(ReadOnlySpan<byte> data, string separator = " ")
+    {
+        var sb = new StringBuilder(data.Length * (2 + separator.Length));
+        for (var i = 0; i < data.Length; i++)
+        {
+            if (i > 0) sb.Append(separator);
+            sb.Append(data[i].ToString("X2", CultureInfo.InvariantCulture));
+        }
+        return sb.ToString();
+    }
+
+    public static string FormatDecimal(ReadOnlySpan<byte> data)
+    {
+        var sb = new StringBuilder();
+        for (var i = 0; i < data.Length; i++)
+        {
+            if (i > 0) sb.Append(' ');
+            sb.Append(data[i].ToString(CultureInfo.InvariantCulture));
+        }
+        return sb.ToString();
+    }
+
+    /// <summary>
+    /// The example in hex with each byte that is not constant shown as ??, so 90 10 7F with flags
+    /// true, true, false gives "90 10 ??".
+    /// </summary>
+    public static string FormatMask(ReadOnlySpan<byte> example, IReadOnlyList<bool> constant)
+    {
+        var parts = new string[example.Length];
+        for (var i = 0; i < example.Length; i++)
+            parts[i] = i < constant.Count && constant[i] ? example[i].ToString("X2", CultureInfo.InvariantCulture) : "??";
+        return string.Join(' ', parts);
+    }
+
     public static string FormatBinary(ReadOnlySpan<byte> data)
     {
         if (data.Length == 0) return "";

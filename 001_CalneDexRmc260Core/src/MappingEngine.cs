@@ -295,7 +295,7 @@ public static class MappingEngine
         }
         // Rotaries and sliders are judged by their value-change record, and every other kind by
         // its press record.
-        bool analog = kind is ControlKind.Rotary or ControlKind.Slider;
+        bool analog = kind is ControlKind.Knob or ControlKind.TBar;
         var primary = analog ? EventKind.ValueChange : EventKind.Press;
         if (local.Any(m => m.Event == primary && m.Status == MapStatus.Confirmed && m.Origin == DataOrigin.Hardware))
         {

@@ -73,7 +73,15 @@ public enum FaceRole
     Logo = 5,
     User = 6,
     Transition = 7,
-    Adjust = 8
+    Adjust = 8,
+    Record = 9,
+    Stream = 10,
+    Caution = 11,
+    Stop = 12,
+    Play = 13,
+    Pause = 14,
+    Afl = 15,
+    Jog = 16
 }
 
 public enum ValueInterpretation
