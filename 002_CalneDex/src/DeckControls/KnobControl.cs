@@ -26,13 +26,13 @@ namespace DeckControls
 			// The pointer always points straight up, because nothing in the state rotates it.
 			System.Windows.Point pointerEnd = new System.Windows.Point(center.X, center.Y - (diameter / 2.0 - 8.0));
 			dc.DrawLine(new System.Windows.Media.Pen(BrushFactory.CreateFrozenBrush(230, 230, 230), 2.0), center, pointerEnd);
-			System.Windows.Media.Brush lampBrush = ((!base.GetState().C()) ? (base.GetState().A() ? this.GetFaceBrush() : BrushFactory.CreateFrozenBrush(110, 110, 110)) : BrushFactory.CreateFrozenBrush(30, 168, 104));
+			System.Windows.Media.Brush lampBrush = ((!base.GetState().GetLit()) ? (base.GetState().GetPressed() ? this.GetFaceBrush() : BrushFactory.CreateFrozenBrush(110, 110, 110)) : BrushFactory.CreateFrozenBrush(30, 168, 104));
 			dc.DrawEllipse(lampBrush, null, new System.Windows.Point(base.ActualWidth - 6.0, 6.0), 3.5, 3.5);
-			if (base.GetState().B() || base.GetState().c())
+			if (base.GetState().GetBlinking() || base.GetState().GetArmed())
 			{
-				// The ring is gold whenever c() is true, even if B() is also set. Otherwise it is
+				// The ring is gold whenever GetArmed() is true, even if GetBlinking() is also set. Otherwise it is
 				// white.
-				dc.DrawEllipse(null, new System.Windows.Media.Pen(base.GetState().c() ? BrushFactory.CreateFrozenBrush(226, 192, 68) : BrushFactory.CreateFrozenBrush(240, 240, 240), 1.6), center, diameter / 2.0 - 1.0, diameter / 2.0 - 1.0);
+				dc.DrawEllipse(null, new System.Windows.Media.Pen(base.GetState().GetArmed() ? BrushFactory.CreateFrozenBrush(226, 192, 68) : BrushFactory.CreateFrozenBrush(240, 240, 240), 1.6), center, diameter / 2.0 - 1.0, diameter / 2.0 - 1.0);
 			}
 		}
 	}

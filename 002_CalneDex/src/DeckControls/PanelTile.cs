@@ -31,7 +31,7 @@ namespace DeckControls
 			dc.DrawRectangle(this.GetStripBrush(), null, new System.Windows.Rect(3.0, 2.0, System.Math.Max(0.0, base.ActualWidth - 6.0), 4.0));
 			System.Windows.Media.SolidColorBrush textBrush = BrushFactory.CreateFrozenBrush(26, 26, 26);
 			string title = ((base.GetDefinition().Id == StringTable.Str117()) ? StringTable.CachedString1296() : base.GetDefinition().Name);
-			string subtitle = ((!(base.GetDefinition().Id == StringTable.Str117())) ? base.GetState().D() : StringTable.he());
+			string subtitle = ((!(base.GetDefinition().Id == StringTable.Str117())) ? base.GetState().GetLabel() : StringTable.he());
 			bool isPlaceholder = base.GetDefinition().Id == StringTable.Str117();
 			// Type size is 8 for the Str117 tile or any title over 8 characters and 11 otherwise,
 			// so a 12-character name gets size 8. The last argument is 1 for Str117 and 2 for
@@ -50,32 +50,32 @@ namespace DeckControls
 				dc.DrawText(subtitleText, new System.Windows.Point(4.0, top + titleText.Height - 1.0));
 			}
 			dc.DrawEllipse(this.GetLampBrush(), null, new System.Windows.Point(base.ActualWidth - 7.0, 9.0), 3.5, 3.5);
-			if (base.GetState().B() || base.GetState().b())
+			if (base.GetState().GetBlinking() || base.GetState().GetHighlighted())
 			{
 				dc.DrawRoundedRectangle(null, new System.Windows.Media.Pen(BrushFactory.CreateFrozenBrush(240, 240, 240), 1.6), new System.Windows.Rect(1.0, 1.0, base.ActualWidth - 2.0, base.ActualHeight - 2.0), 3.0, 3.0);
 			}
-			if (base.GetState().c())
+			if (base.GetState().GetArmed())
 			{
-				// This outline is drawn after the white one, so when c() and B() or b() are all
+				// This outline is drawn after the white one, so when GetArmed() and GetBlinking() or GetHighlighted() are all
 				// true the gold ring covers it.
 				dc.DrawRoundedRectangle(null, new System.Windows.Media.Pen(BrushFactory.CreateFrozenBrush(226, 192, 68), 2.4), new System.Windows.Rect(0.5, 0.5, base.ActualWidth - 1.0, base.ActualHeight - 1.0), 3.0, 3.0);
 			}
 		}
 		/// <summary>
-		/// Returns the first match in this order: C(), A(), a(), then colour groups keyed by Id,
+		/// Returns the first match in this order: GetLit(), GetPressed(), GetLatched(), then colour groups keyed by Id,
 		/// then a light grey default.
 		/// </summary>
 		private System.Windows.Media.Brush GetBodyBrush()
 		{
-			if (base.GetState().C())
+			if (base.GetState().GetLit())
 			{
 				return BrushFactory.CreateFrozenBrush(183, 226, 200);
 			}
-			if (base.GetState().A())
+			if (base.GetState().GetPressed())
 			{
 				return this.GetFaceLightBrush();
 			}
-			if (base.GetState().a())
+			if (base.GetState().GetLatched())
 			{
 				return BrushFactory.CreateFrozenBrush(196, 196, 196);
 			}
@@ -95,16 +95,16 @@ namespace DeckControls
 			return BrushFactory.CreateFrozenBrush(216, 216, 216);
 		}
 		/// <summary>
-		/// Uses the same C() then A() priority as the body. Otherwise the Str117 id gets dark grey
+		/// Uses the same GetLit() then GetPressed() priority as the body. Otherwise the Str117 id gets dark grey
 		/// and other tiles are coloured by Face, with Rec and Stop sharing one red.
 		/// </summary>
 		private System.Windows.Media.Brush GetStripBrush()
 		{
-			if (base.GetState().C())
+			if (base.GetState().GetLit())
 			{
 				return BrushFactory.CreateFrozenBrush(30, 168, 104);
 			}
-			if (base.GetState().A())
+			if (base.GetState().GetPressed())
 			{
 				return this.GetFaceBrush();
 			}
@@ -114,7 +114,7 @@ namespace DeckControls
 			}
 			switch (base.GetDefinition().Face)
 			{
-			case CalneDex.Rmc260.Core.FaceRole.Rec:
+			case CalneDex.Rmc260.Core.FaceRole.Record:
 			case CalneDex.Rmc260.Core.FaceRole.Stop:
 				return BrushFactory.CreateFrozenBrush(196, 71, 71);
 			case CalneDex.Rmc260.Core.FaceRole.Play:
@@ -130,20 +130,20 @@ namespace DeckControls
 			}
 		}
 		/// <summary>
-		/// C() and A() take priority again. b() turns the lamp near white, and otherwise it stays
+		/// GetLit() and GetPressed() take priority again. GetHighlighted() turns the lamp near white, and otherwise it stays
 		/// mid grey.
 		/// </summary>
 		private System.Windows.Media.Brush GetLampBrush()
 		{
-			if (base.GetState().C())
+			if (base.GetState().GetLit())
 			{
 				return BrushFactory.CreateFrozenBrush(30, 168, 104);
 			}
-			if (base.GetState().A())
+			if (base.GetState().GetPressed())
 			{
 				return this.GetFaceBrush();
 			}
-			if (base.GetState().b())
+			if (base.GetState().GetHighlighted())
 			{
 				return BrushFactory.CreateFrozenBrush(242, 244, 247);
 			}

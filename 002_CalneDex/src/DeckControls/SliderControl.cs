@@ -38,12 +38,12 @@ namespace DeckControls
 			System.Windows.Rect cap = new System.Windows.Rect(8.0, capTop, System.Math.Max(12.0, base.ActualWidth - 16.0), 28.0);
 			dc.DrawRoundedRectangle(BrushFactory.CreateFrozenBrush(200, 200, 200), new System.Windows.Media.Pen(BrushFactory.CreateFrozenBrush(34, 34, 34), 1.0), cap, 3.0, 3.0);
 			dc.DrawRectangle(BrushFactory.CreateFrozenBrush(136, 136, 136), null, new System.Windows.Rect(cap.X + 4.0, cap.Y + 12.0, System.Math.Max(4.0, cap.Width - 8.0), 3.0));
-			System.Windows.Media.Brush lampBrush = ((!base.GetState().C()) ? (base.GetState().A() ? this.GetFaceBrush() : BrushFactory.CreateFrozenBrush(110, 110, 110)) : BrushFactory.CreateFrozenBrush(30, 168, 104));
+			System.Windows.Media.Brush lampBrush = ((!base.GetState().GetLit()) ? (base.GetState().GetPressed() ? this.GetFaceBrush() : BrushFactory.CreateFrozenBrush(110, 110, 110)) : BrushFactory.CreateFrozenBrush(30, 168, 104));
 			dc.DrawEllipse(lampBrush, null, new System.Windows.Point(base.ActualWidth - 8.0, 10.0), 3.5, 3.5);
-			if (base.GetState().B() || base.GetState().c())
+			if (base.GetState().GetBlinking() || base.GetState().GetArmed())
 			{
-				// The gold outline wins over the white one whenever c() is set.
-				dc.DrawRoundedRectangle(null, new System.Windows.Media.Pen(base.GetState().c() ? BrushFactory.CreateFrozenBrush(226, 192, 68) : BrushFactory.CreateFrozenBrush(240, 240, 240), 1.6), new System.Windows.Rect(1.0, 1.0, base.ActualWidth - 2.0, base.ActualHeight - 2.0), 4.0, 4.0);
+				// The gold outline wins over the white one whenever GetArmed() is set.
+				dc.DrawRoundedRectangle(null, new System.Windows.Media.Pen(base.GetState().GetArmed() ? BrushFactory.CreateFrozenBrush(226, 192, 68) : BrushFactory.CreateFrozenBrush(240, 240, 240), 1.6), new System.Windows.Rect(1.0, 1.0, base.ActualWidth - 2.0, base.ActualHeight - 2.0), 4.0, 4.0);
 			}
 		}
 	}

@@ -189,11 +189,11 @@ public sealed partial class AtemLink : IDisposable
     }
     private static int CountIterator<T>(nint raw) where T : class
     {
-        // Calls T's Next through reflection with a one-slot array that receives each item,
+        // Calls T's one method, the iterator's Next, through reflection with a one-slot array that receives each item,
         // counting while Next returns 0 and releasing each non-null item: three items then a
         // non-zero result give 3. The finally releases raw in all cases, so callers hand over
         // their reference.
-        try { var iterator = (T)Marshal.GetTypedObjectForIUnknown(raw, typeof(T)); var next = typeof(T).GetMethod("Next")!; int count = 0; var args = new object[] { IntPtr.Zero }; while ((int)next.Invoke(iterator, args)! == 0) { count++; if (args[0] is nint item && item != IntPtr.Zero) Marshal.Release(item); args[0] = IntPtr.Zero; } return count; }
+        try { var iterator = (T)Marshal.GetTypedObjectForIUnknown(raw, typeof(T)); var next = typeof(T).GetMethods().Single(); int count = 0; var args = new object[] { IntPtr.Zero }; while ((int)next.Invoke(iterator, args)! == 0) { count++; if (args[0] is nint item && item != IntPtr.Zero) Marshal.Release(item); args[0] = IntPtr.Zero; } return count; }
         finally { Marshal.Release(raw); }
     }
     /// <summary>

@@ -98,7 +98,7 @@ namespace DeckControls
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int GetUInt32(out uint value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int Refresh();
+        int PerformFadeToBlack();
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int ReadUInt32(out uint value);
         [MethodImpl(MethodImplOptions.PreserveSig)]

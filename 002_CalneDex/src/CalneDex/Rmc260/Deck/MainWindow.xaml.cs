@@ -904,7 +904,7 @@ public partial class MainWindow : Window
                 case ControlKind.Knob:
                     control = new KnobControl(definition);
                     break;
-                case ControlKind.Fader:
+                case ControlKind.TBar:
                     control = new SliderControl(definition);
                     break;
                 default:

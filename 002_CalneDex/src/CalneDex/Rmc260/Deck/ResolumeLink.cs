@@ -8,6 +8,7 @@
  * only the newest value is sent.
  */
 using System.Globalization;
+using System.IO;
 using System.Net.WebSockets;
 using System.Text;
 using System.Text.Json;
@@ -300,7 +301,7 @@ public sealed class ResolumeLink : IDisposable
                 if (!root.TryGetProperty("value", out var value) || value.ValueKind != JsonValueKind.Object
                     || !value.TryGetProperty("composition", out payload)) return;
             }
-            var show = ResolumeCatalog.Parse(root);
+            var show = ResolumeCatalog.Parse(payload);
             lock (sync) current = show;
             Updated?.Invoke(show);
 

@@ -223,4 +223,4 @@ public sealed class VmixLink : IDisposable
 }
 
 /// <summary>vMix 타일 정보.</summary>
-public readonly record struct VmixTile(int Number, string Title, int Volume, bool Muted, int Gain, int Balance, bool HasAudio);
+public record struct VmixTile(int Number, string Title, int Volume, bool Muted, int Gain, int Balance, bool HasAudio);

@@ -12,7 +12,7 @@ namespace CalneDex.Rmc260.Deck;
 
 /// <summary>Fotografia stanu vMix. `Program` i `Preview` to numery inputów (0 — brak lub nieczytelne).
 /// `Tiles` opisuje inputy wiersz po wierszu, `Buses` to głośności siedmiu szyn audio.</summary>
-public readonly record struct VmixSnapshot(
+public record struct VmixSnapshot(
     int Program, int Preview,
     bool Overlay1, bool Overlay2, bool Overlay3, bool Overlay4,
     bool FadeToBlack, bool Recording, bool Streaming, bool MultiCorder,
