@@ -1,0 +1,75 @@
+// The Deck's non-WPF parts and the Setup's payload, through their real assemblies.
+using System.IO.Compression;
+using System.Net;
+using System.Text;
+using CalneDex.Rmc260.Deck;
+using Resources;
+using Xunit;
+
+namespace CalneDex.Tests;
+
+public class DeckTests
+{
+    [Fact]
+    public void StringTableServesPlaceholderSlices()
+    {
+        Assert.Equal(new string('_', 15), StringTable.Str0());
+        Assert.Equal("_", StringTable.GetString618());
+    }
+
+    [Fact]
+    public void UiTextPicksEnglishOnlyForEn()
+    {
+        UiText.Use(UiLanguage.English);
+        Assert.Equal("b", UiText.T("a", "b"));
+        UiText.Use("EN");
+        Assert.Equal("a", UiText.T("a", "b"));
+    }
+
+    [Fact]
+    public void PanelStaysLockedWithoutLicence()
+    {
+        Assert.Null(OfficeLicense.PanelReply());
+        Assert.False(OfficeLicense.AllowsPanel);
+    }
+
+    [Fact]
+    public async Task UpdateCheckReadsManifestAndDownloads()
+    {
+        using var listener = new HttpListener();
+        int port = 18000 + Random.Shared.Next(1000);
+        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+        listener.Start();
+        _ = Task.Run(async () =>
+        {
+            while (listener.IsListening)
+            {
+                var context = await listener.GetContextAsync();
+                var body = context.Request.Url!.AbsolutePath switch
+                {
+                    "/new.json" => $"{{\"version\":\"99.0\",\"notes\":\"n\",\"installer_url\":\"http://127.0.0.1:{port}/setup.exe\"}}",
+                    "/bad.json" => "{",
+                    _ => "payload"
+                };
+                var bytes = Encoding.UTF8.GetBytes(body);
+                context.Response.OutputStream.Write(bytes);
+                context.Response.Close();
+            }
+        });
+        var update = await UpdateCheck.LookAsync($"http://127.0.0.1:{port}/new.json");
+        Assert.True(update.Available);
+        Assert.False((await UpdateCheck.LookAsync($"http://127.0.0.1:{port}/bad.json")).Available);
+        var saved = await UpdateCheck.DownloadAsync(update.DownloadUrl);
+        Assert.Equal("payload", File.ReadAllText(saved));
+        listener.Stop();
+    }
+
+    [Fact]
+    public void SetupCarriesDeckPayload()
+    {
+        var setup = typeof(CalneDex.Rmc260.Setup.TermsText).Assembly;
+        using var stream = setup.GetManifestResourceStream("payload.zip")!;
+        using var zip = new ZipArchive(stream);
+        Assert.Contains(zip.Entries, e => e.FullName == "CALNEDEX.RMC260DECK.exe");
+    }
+}
