@@ -34,6 +34,24 @@ public class DeckTests
     }
 
     [Fact]
+    public async Task RefusedLicenceRequestSurfacesAsInvalidOperation()
+    {
+        using var listener = new HttpListener();
+        listener.Prefixes.Add(DeploymentSource.LicenseUrl);
+        listener.Start();
+        _ = Task.Run(async () =>
+        {
+            var context = await listener.GetContextAsync();
+            context.Response.StatusCode = 403;
+            context.Response.OutputStream.Write(Encoding.UTF8.GetBytes("{\"error\":\"refused\"}"));
+            context.Response.Close();
+        });
+        var error = await Assert.ThrowsAsync<InvalidOperationException>(() => OfficeLicense.SubmitAsync(new LicenseRequest()));
+        Assert.Contains("refused", error.Message);
+        Assert.False(OfficeLicense.AllowsPanel);
+    }
+
+    [Fact]
     public async Task UpdateCheckReadsManifestAndDownloads()
     {
         using var listener = new HttpListener();
