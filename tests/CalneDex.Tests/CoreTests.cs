@@ -7,7 +7,17 @@ namespace CalneDex.Tests;
 
 public class CoreTests
 {
-    static void WaitFor(Func<bool> done, int ms = 3000)
+    /// <summary>A socat virtual serial pair standing in for the panel: ends dir/a and dir/b.</summary>
+    internal static Process StartSerialPair(out string dir)
+    {
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        var socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={folder}/a pty,raw,echo=0,link={folder}/b"))!;
+        WaitFor(() => File.Exists($"{folder}/a") && File.Exists($"{folder}/b"));
+        dir = folder;
+        return socat;
+    }
+
+    internal static void WaitFor(Func<bool> done, int ms = 3000)
     {
         var watch = Stopwatch.StartNew();
         while (!done() && watch.ElapsedMilliseconds < ms) Thread.Sleep(10);
@@ -100,11 +110,9 @@ public class CoreTests
     [Fact]
     public void SerialPairFramesPanelBytes()
     {
-        var dir = Directory.CreateTempSubdirectory().FullName;
-        var socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={dir}/a pty,raw,echo=0,link={dir}/b"))!;
+        var socat = StartSerialPair(out var dir);
         try
         {
-            WaitFor(() => File.Exists($"{dir}/a") && File.Exists($"{dir}/b"));
             using var session = new AnalyzerSession();
             session.ConnectLocal(new SerialLinkSettings { PortName = $"{dir}/a", Parity = "None", FrameGapMs = 20 });
             using (var panel = new FileStream($"{dir}/b", FileMode.Open, FileAccess.Write)) { panel.Write([0x02, 0x00, 0x6F]); panel.Flush(); }

@@ -83,6 +83,55 @@ public class DeckTests
     }
 
     [Fact]
+    public void PanelLinkOpensSerialPairButStaysInertWithoutLicence()
+    {
+        var socat = CoreTests.StartSerialPair(out var dir);
+        try
+        {
+            using var link = new PanelLink();
+            var status = new List<string>();
+            link.Status += status.Add;
+            link.SetWake(OfficeLicense.AllowsPanel);
+            link.Open($"{dir}/a");
+            Assert.True(link.IsOpen);
+            Assert.Contains(status, s => s == UiText.T("Práca bez vzdialeného pripojenia", "Working without remote connection"));
+        }
+        finally { socat.Kill(); }
+    }
+
+    [Fact]
+    public void VmixLinkSendsCommandsAndReportsMissingOk()
+    {
+        // VmixLink blocks a pool thread while its connect completes on another one.
+        ThreadPool.SetMinThreads(16, 16);
+        var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var received = new List<string>();
+        // A thread of its own: VmixLink waits on the pool for its connect, so the server must not hold a pool thread.
+        new Thread(() =>
+        {
+            using var client = listener.AcceptTcpClient();
+            using var reader = new StreamReader(client.GetStream());
+            using var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+            writer.WriteLine("VERSION OK 27");
+            for (string? line; (line = reader.ReadLine()) != null;)
+            {
+                lock (received) received.Add(line);
+                writer.WriteLine(line.StartsWith("Bad") ? "FUNCTION ER" : "FUNCTION OK");
+            }
+        }) { IsBackground = true }.Start();
+        using var link = new VmixLink();
+        var failures = new List<string>();
+        link.Failed += failures.Add;
+        link.Post("127.0.0.1", port, ["FUNCTION Cut", "BadCommand"], false);
+        CoreTests.WaitFor(() => failures.Count == 1);
+        lock (received) Assert.Equal(["FUNCTION Cut", "BadCommand"], received);
+        Assert.Equal("FUNCTION ER", Assert.Single(failures));
+        listener.Stop();
+    }
+
+    [Fact]
     public void SetupCarriesDeckPayload()
     {
         var setup = typeof(CalneDex.Rmc260.Setup.TermsText).Assembly;
