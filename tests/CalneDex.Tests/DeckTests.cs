@@ -18,6 +18,24 @@ public class DeckTests
     }
 
     [Fact]
+    public void FrameBookTurnsPanelFramesIntoGesturesAndTbarPositions()
+    {
+        var gesture = FrameBook.Match(new byte[] { 3, 0, 219, 2 })!.Value;
+        Assert.Equal(StringTable.Str110() + "2", gesture.ControlId);
+        Assert.Equal(StringTable.Str110() + "2" + StringTable.Str111(), gesture.Key);
+        Assert.Null(FrameBook.Match(new byte[] { 3, 0, 219, 10 }));
+        Assert.Equal(4095, FrameBook.TbarPosition(new byte[] { 0, 0, 0, 0, 0xF0, 0xFF }));
+    }
+
+    [Fact]
+    public void DeckFunctionCatalogFindsById()
+    {
+        Assert.Single(DeckFunction.All, f => f.Fader);
+        Assert.Same(DeckFunction.All[0], DeckFunction.Find(DeckFunction.All[0].Id));
+        Assert.Null(DeckFunction.Find("no such function"));
+    }
+
+    [Fact]
     public void UiTextPicksEnglishOnlyForEn()
     {
         UiText.Use(UiLanguage.English);
