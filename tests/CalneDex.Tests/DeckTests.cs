@@ -52,6 +52,19 @@ public class DeckTests
     }
 
     [Fact]
+    public void ExpiredLicenceIsDroppedAndNeverUnlocks()
+    {
+        var settings = AppSettings.Current;
+        settings.LicenseNumber = "L-1";
+        settings.LicenseToken = "00 01 02 03 04 05 06 07 08 09 0A 0B 0C 0D";
+        settings.LicenseExpiredOn = "2000-01-01";
+        Assert.False(OfficeLicense.AllowsPanel);
+        OfficeLicense.DropIfExpired();
+        Assert.Equal("", AppSettings.Current.LicenseNumber);
+        Assert.Equal("", AppSettings.Current.LicenseToken);
+    }
+
+    [Fact]
     public async Task RefusedLicenceRequestSurfacesAsInvalidOperation()
     {
         using var listener = new HttpListener();
@@ -85,6 +98,7 @@ public class DeckTests
                 {
                     "/new.json" => $"{{\"version\":\"99.0\",\"notes\":\"n\",\"installer_url\":\"http://127.0.0.1:{port}/setup.exe\"}}",
                     "/bad.json" => "{",
+                    "/same.json" => $"{{\"version\":\"{UpdateCheck.CurrentVersion}\",\"installer_url\":\"http://127.0.0.1:{port}/setup.exe\"}}",
                     _ => "payload"
                 };
                 var bytes = Encoding.UTF8.GetBytes(body);
@@ -95,6 +109,7 @@ public class DeckTests
         var update = await UpdateCheck.LookAsync($"http://127.0.0.1:{port}/new.json");
         Assert.True(update.Available);
         Assert.False((await UpdateCheck.LookAsync($"http://127.0.0.1:{port}/bad.json")).Available);
+        Assert.False((await UpdateCheck.LookAsync($"http://127.0.0.1:{port}/same.json")).Available);
         var saved = await UpdateCheck.DownloadAsync(update.DownloadUrl);
         Assert.Equal("payload", File.ReadAllText(saved));
         listener.Stop();
