@@ -165,6 +165,44 @@ public class DeckTests
     }
 
     [Fact]
+    public async Task ResolumeLinkListensTriggersAndBuildsShowFromPush()
+    {
+        int port = 19000 + Random.Shared.Next(1000);
+        using var listener = new HttpListener();
+        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+        listener.Start();
+        var received = new List<string>();
+        var server = Task.Run(async () =>
+        {
+            var ws = (await (await listener.GetContextAsync()).AcceptWebSocketAsync(null)).WebSocket;
+            var buffer = new byte[8192];
+            var push = "{\"value\":{\"composition\":{\"name\":\"Show\",\"layers\":[{\"clips\":[{\"name\":\"Intro\",\"connected\":false}]}]}}}";
+            await ws.SendAsync(Encoding.UTF8.GetBytes(push), System.Net.WebSockets.WebSocketMessageType.Text, true, default);
+            while (ws.State == System.Net.WebSockets.WebSocketState.Open)
+            {
+                var result = await ws.ReceiveAsync(buffer, default);
+                lock (received) received.Add(Encoding.UTF8.GetString(buffer, 0, result.Count));
+            }
+        });
+        using var link = new ResolumeLink();
+        var shows = new List<CalneDex.Rmc260.Core.ResolumeShow>();
+        link.Updated += show => { lock (shows) shows.Add(show); };
+        link.Use("127.0.0.1", port);
+        CoreTests.WaitFor(() => { lock (shows) return shows.Count > 0; });
+        Assert.Equal("Intro", Assert.Single(shows[0].Clips).Name);
+        link.TriggerClip(1, 1);
+        link.Opacity(1.4);
+        CoreTests.WaitFor(() => { lock (received) return received.Any(m => m.Contains("opacity") && m.Contains("\"set\"")); });
+        lock (received)
+        {
+            Assert.Contains(received, m => m.Contains("\"listen\"") && m.Contains("/composition"));
+            Assert.Contains(received, m => m.Contains("\"trigger\"") && m.Contains("/layers/1/clips/1/connect"));
+            Assert.Contains(received, m => m.Contains("opacity") && m.Contains("\"value\":1"));
+        }
+        link.Stop();
+    }
+
+    [Fact]
     public void SetupCarriesDeckPayload()
     {
         var setup = typeof(CalneDex.Rmc260.Setup.TermsText).Assembly;
