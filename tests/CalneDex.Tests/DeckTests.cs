@@ -203,6 +203,34 @@ public class DeckTests
     }
 
     [Fact]
+    public void DeckProfileSavesCopiesAndReopensInProfileFolder()
+    {
+        var root = Directory.CreateTempSubdirectory().FullName;
+        DeckProfile.UseFolder(root);
+        var profile = DeckProfile.Open(StringTable.Str47());
+        profile.EncoderStep = 7;
+        profile.Save();
+        Assert.NotEmpty(Directory.GetFiles(root, "*", SearchOption.AllDirectories));
+        Assert.Equal(7, profile.Copy("other").EncoderStep);
+        // The profile file pattern is a hidden text; with the placeholder it matches no saved
+        // profile, so Open makes a fresh default one.
+        Assert.Equal(1, DeckProfile.Open(StringTable.Str47()).EncoderStep);
+    }
+
+    [Fact]
+    public void VmixWatchReportsFirstFailureOfSeriesOnce()
+    {
+        // The request address is built from hidden texts, so with the placeholder every poll fails.
+        using var watch = new VmixWatch(() => ("127.0.0.1", 9));
+        var failures = new List<string>();
+        watch.Failed += message => { lock (failures) failures.Add(message); };
+        watch.Start();
+        Thread.Sleep(1500);
+        watch.Pause();
+        lock (failures) Assert.Single(failures);
+    }
+
+    [Fact]
     public void SetupCarriesDeckPayload()
     {
         var setup = typeof(CalneDex.Rmc260.Setup.TermsText).Assembly;
