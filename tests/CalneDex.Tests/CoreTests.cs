@@ -124,6 +124,62 @@ public class CoreTests
     }
 
     [Fact]
+    public void MonitorModeTapsTwoPairsAndRefusesToSend()
+    {
+        var panelPair = StartSerialPair(out var panelDir);
+        var switcherPair = StartSerialPair(out var switcherDir);
+        try
+        {
+            using var session = new AnalyzerSession();
+            session.ConnectMonitor(new SerialLinkSettings { PortName = $"{panelDir}/a" }, new SerialLinkSettings { PortName = $"{switcherDir}/a" });
+            File.WriteAllBytes($"{panelDir}/b", [0x02, 0x00, 0x6F]);
+            File.WriteAllBytes($"{switcherDir}/b", [0x03, 0x00, 0xEF, 0x00]);
+            WaitFor(() => session.Frames().Count == 2);
+            Assert.Equal([CaptureChannel.MonitorPanel, CaptureChannel.MonitorSwitcher], session.Frames().Select(f => f.Channel).Order());
+            session.SetTransmitArmed(true);
+            Assert.False(session.TryTransmit([1], "test", out _));
+        }
+        finally { panelPair.Kill(); switcherPair.Kill(); }
+    }
+
+    [Fact]
+    public void TransmitRepeatAndReactionWatchOverSimulator()
+    {
+        using var session = new AnalyzerSession();
+        session.ConnectSimulator();
+        Assert.False(session.TryTransmit([1], "off", out _));
+        session.SetTransmitArmed(true);
+        var command = new TestCommand { Hex = "01 02" };
+        session.BeginReactionWatch(command);
+        Assert.True(session.TryTransmit([1, 2], "test", out _));
+        session.EmitSimulated(1, 1, 1);
+        Thread.Sleep(600);
+        session.FlushNow();
+        var reaction = Assert.Single(command.Reactions);
+        Assert.Equal([HexCodec.Format(SyntheticFrame.Build(1, 1, 1))], reaction.FollowingRxHex);
+        session.StartRepeat([9], 20, "repeat");
+        Thread.Sleep(150);
+        session.StopRepeat();
+        Assert.True(session.Recorder.Snapshot().Count(c => c.Channel == CaptureChannel.LocalTx && c.Data[0] == 9) >= 3);
+        Assert.Throws<InvalidOperationException>(() => session.RememberReverse("tbar", EventKind.ValueChange, session.Frames()[0], ""));
+    }
+
+    [Fact]
+    public void SavedCaptureIsReframedWithOtherGaps()
+    {
+        var t = DateTimeOffset.Now;
+        var project = new ProtocolProject();
+        project.RawLog.Add(new RawChunk { Sequence = 1, Timestamp = t, Data = [1] });
+        project.RawLog.Add(new RawChunk { Sequence = 2, Timestamp = t.AddMilliseconds(30), Data = [2] });
+        project.Link.FrameGapMs = 10;
+        using var session = new AnalyzerSession(project);
+        Assert.Equal(2, session.Frames().Count);
+        project.Link.FrameGapMs = 50;
+        session.ReplaceProject(project);
+        Assert.Equal(new byte[] { 1, 2 }, Assert.Single(session.Frames()).Data);
+    }
+
+    [Fact]
     public void EmulatorAnswersPanelInitTestAndRefusesInitWhilePassive()
     {
         using var emulator = new DeviceEmulator();
