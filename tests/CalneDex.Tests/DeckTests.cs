@@ -1,9 +1,12 @@
 // The Deck's non-WPF parts and the Setup's payload, through their real assemblies.
+using System.Collections;
 using System.IO.Compression;
 using System.Net;
+using System.Resources;
 using System.Text;
 using CalneDex.Rmc260.Deck;
 using Resources;
+using System.Xml.Linq;
 using Xunit;
 
 namespace CalneDex.Tests;
@@ -62,6 +65,10 @@ public class DeckTests
         OfficeLicense.DropIfExpired();
         Assert.Equal("", AppSettings.Current.LicenseNumber);
         Assert.Equal("", AppSettings.Current.LicenseToken);
+        settings.LicenseNumber = "L-2";
+        settings.LicenseExpiredOn = "sometime";
+        OfficeLicense.DropIfExpired();
+        Assert.Equal("", AppSettings.Current.LicenseNumber);
     }
 
     [Fact]
@@ -237,5 +244,21 @@ public class DeckTests
         using var stream = setup.GetManifestResourceStream("payload.zip")!;
         using var zip = new ZipArchive(stream);
         Assert.Contains(zip.Entries, e => e.FullName == "CALNEDEX.RMC260DECK.exe");
+    }
+
+    [Theory]
+    [InlineData(typeof(UiText), "002_CalneDex/src/CalneDex/Rmc260/Deck/App.xaml")]
+    [InlineData(typeof(CalneDex.Rmc260.Setup.TermsText), "003_CalneDexRmc260Setup/src/App.xaml")]
+    public void StartWindowIsCompiledWhereStartupUriPoints(Type inProgram, string appXaml)
+    {
+        // WPF resolves App.xaml's relative StartupUri against the assembly root.
+        var root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "CalneDex.slnx"))) root = Path.GetDirectoryName(root)!;
+        var startup = XDocument.Load(Path.Combine(root, appXaml)).Root!.Attribute("StartupUri")!.Value;
+        var assembly = inProgram.Assembly;
+        using var reader = new ResourceReader(assembly.GetManifestResourceStream(assembly.GetName().Name + ".g.resources")!);
+        var names = new List<string>();
+        for (var entry = reader.GetEnumerator(); entry.MoveNext();) names.Add((string)entry.Key);
+        Assert.Contains(Path.ChangeExtension(startup, ".baml").ToLowerInvariant(), names);
     }
 }

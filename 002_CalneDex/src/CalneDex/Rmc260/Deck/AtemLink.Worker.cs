@@ -16,25 +16,30 @@ public sealed partial class AtemLink
 
     private void Run(int generation, string host)
     {
+        // What this worker opens stays in locals; the shared fields get them only while its
+        // generation is current, and the end releases only these.
+        IIntegerProperties? switcher = null;
+        IPropertyAccessor? mixEffect = null;
+        AtemMixCallback? callback = null;
         try
         {
             // Without the SDK the class is not registered and the connection fails.
             var type = Type.GetTypeFromProgID(DiscoveryProgId);
             if (type is null) { Failed?.Invoke(Reason(0)); return; }
             var discovery = (ILookupByName)Activator.CreateInstance(type)!;
-            int hr = discovery.FindByName(host, out var switcher, out int failure);
+            int hr = discovery.FindByName(host, out switcher, out int failure);
             Release(discovery);
             if (hr < 0 || switcher is null) { if (IsCurrent(generation)) Failed?.Invoke(Reason(failure)); return; }
-            _switcher = switcher;
-            var device = Read(switcher, out _mixEffect);
-            if (_mixEffect is not null)
+            var device = Read(switcher, out mixEffect);
+            if (mixEffect is not null)
             {
-                _mixCallback = new AtemMixCallback(this);
-                Check(_mixEffect.Subscribe(_mixCallback));
+                callback = new AtemMixCallback(this);
+                Check(mixEffect.Subscribe(callback));
             }
             lock (_gate)
             {
                 if (generation != _generation) return;
+                _switcher = switcher; _mixEffect = mixEffect; _mixCallback = callback;
                 _readyForCommands = true;
             }
             Ready?.Invoke(device);
@@ -65,7 +70,7 @@ public sealed partial class AtemLink
         }
         finally
         {
-            Detach();
+            Detach(switcher, mixEffect, callback);
         }
     }
 

@@ -216,15 +216,18 @@ public sealed partial class AtemLink : IDisposable
         MixChanged?.Invoke(new AtemMix(program, preview, busy));
     }
 
-    private void Detach()
+    private void Detach(IIntegerProperties? switcher, IPropertyAccessor? mixEffect, AtemMixCallback? callback)
     {
-        // Unsubscribes before releasing the block; a COM error there is swallowed so release still
-        // happens.
-        if (_mixEffect is not null && _mixCallback is not null) { try { _mixEffect.Unsubscribe(_mixCallback); } catch (COMException) { } _mixCallback = null; }
-        if (_mixEffect is not null) Marshal.ReleaseComObject(_mixEffect);
-        if (_switcher is not null) Marshal.ReleaseComObject(_switcher);
-        _mixEffect = null;
-        _switcher = null;
+        // Clears the shared fields only while they still hold this worker's objects. Unsubscribes
+        // before releasing the block; a COM error there is swallowed so release still happens.
+        lock (_gate)
+        {
+            if (ReferenceEquals(_mixEffect, mixEffect)) { _mixEffect = null; _mixCallback = null; }
+            if (ReferenceEquals(_switcher, switcher)) _switcher = null;
+        }
+        if (mixEffect is not null && callback is not null) { try { mixEffect.Unsubscribe(callback); } catch (COMException) { } }
+        if (mixEffect is not null) Marshal.ReleaseComObject(mixEffect);
+        if (switcher is not null) Marshal.ReleaseComObject(switcher);
     }
 
     private static void Release(object value) { Marshal.ReleaseComObject(value); }

@@ -104,8 +104,12 @@ public static class OfficeLicense
         Changed?.Invoke();
     }
 
+    /// <summary>
+    /// An empty expiry means none; a date that does not parse counts as expired.
+    /// </summary>
     private static bool Expired(AppSettings settings)
-        => DateTime.TryParse(settings.LicenseExpiredOn, CultureInfo.InvariantCulture, DateTimeStyles.None, out var until) && until.Date < DateTime.Today;
+        => settings.LicenseExpiredOn.Length > 0
+            && (!DateTime.TryParse(settings.LicenseExpiredOn, CultureInfo.InvariantCulture, DateTimeStyles.None, out var until) || until.Date < DateTime.Today);
 
     private static string Text(JsonElement root, string name)
         => root.ValueKind == JsonValueKind.Object && root.TryGetProperty(name, out var value) && value.ValueKind == JsonValueKind.String ? value.GetString() ?? "" : "";
