@@ -4,7 +4,8 @@
 Listens on 127.0.0.1:8765 (DeploymentSource in the Deck points there):
 - POST /license/...  every licence request and claim is refused (HTTP 403); no licence is ever issued.
 - GET /update.json   the update manifest, read from update.json beside this file.
-- GET /<file>        the installer file that the manifest names, served from this folder.
+- GET /<file>        files from this folder: the manifest names publish/CALNEDEX.RMC260DECK.Setup.exe,
+                     which the README's Setup publish command writes there.
 """
 import http.server, json, os
 
