@@ -96,7 +96,7 @@ namespace DeckControls
 		}
 		/// <summary>
 		/// Uses the same GetLit() then GetPressed() priority as the body. Otherwise the Str117 id gets dark grey
-		/// and other tiles are coloured by Face, with Rec and Stop sharing one red.
+		/// and other tiles are coloured by Face, with Record and Stop sharing one red.
 		/// </summary>
 		private System.Windows.Media.Brush GetStripBrush()
 		{
