@@ -5,7 +5,8 @@
  * which stores it and, depending on the mode, hands it to learning, live matching and the
  * emulator. A 20 ms timer flushes frames closed by the gap timeout and records expired reaction
  * watches. All sending goes through TryTransmit, whose bytes come back as LocalTx: logged, but
- * never learned or matched. Frames, unknowns, mappings and reaction state share one lock.
+ * never learned or matched. Frames, unknowns, mappings, relative positions and reaction state
+ * share one lock.
  */
 namespace CalneDex.Rmc260.Core;
 
@@ -223,12 +224,12 @@ public sealed class AnalyzerSession : IDisposable
         if (data.Length == 0) { error = "Prázdna sekvencia."; return false; }
         try
         {
-            _local.Write(data);
+            local.Write(data);
         }
         catch (Exception ex) { error = ex.Message; return false; }
         // Sent bytes are fed back as LocalTx so they enter the raw log and the frame list; Publish
         // keeps LocalTx frames away from learning, matching and the emulator.
-        Accept(_local, CaptureChannel.LocalTx, data);
+        Accept(local, CaptureChannel.LocalTx, data);
         error = "";
         StatusMessage?.Invoke($"TX {data.Length} B — {reason}");
         return true;
@@ -459,12 +460,17 @@ public sealed class AnalyzerSession : IDisposable
                     // the previous one, so the position starts at 0.5. Example: position 0.5,
                     // previous 100, current 116 gives 0.5 + 16/64 = 0.75; results are clamped to
                     // 0..1.
-                    int previous = _lastAnalogRaw.TryGetValue(mapping.ControlId, out var seen) ? seen : current;
-                    _lastAnalogRaw[mapping.ControlId] = current;
-                    double position = _analogPosition.TryGetValue(mapping.ControlId, out var p) ? p : 0.5;
-                    position = Math.Clamp(position + (current - previous) / 64.0, 0.0, 1.0);
-                    _analogPosition[mapping.ControlId] = position;
-                    normalized = position;
+                    // Port threads and the flush timer publish concurrently, so the per-control
+                    // state is read and written under the lock.
+                    lock (_gate)
+                    {
+                        int previous = _lastAnalogRaw.TryGetValue(mapping.ControlId, out var seen) ? seen : current;
+                        _lastAnalogRaw[mapping.ControlId] = current;
+                        double position = _analogPosition.TryGetValue(mapping.ControlId, out var p) ? p : 0.5;
+                        position = Math.Clamp(position + (current - previous) / 64.0, 0.0, 1.0);
+                        _analogPosition[mapping.ControlId] = position;
+                        normalized = position;
+                    }
                 }
             }
         }

@@ -16,7 +16,8 @@ public sealed class LearnController
     private readonly List<CaptureSample> _samples = new();
     private CaptureSample? _open;
     /// <summary>
-    /// Timestamp of the last frame added by Observe; the next frame's gap is measured against it.
+    /// Timestamp of the last frame added by Observe, or the maximum after Restore; the next frame's
+    /// gap is measured against it.
     /// </summary>
     private DateTimeOffset _lastFrame;
 
@@ -59,6 +60,9 @@ public sealed class LearnController
             // controller.
             _samples.AddRange(snapshot.Samples.Select(CloneSample));
             _open = snapshot.OpenSample == null ? null : CloneSample(snapshot.OpenSample);
+            // The snapshot keeps no frame time, so the first frame after a restore continues the
+            // open repetition instead of being measured against an earlier session's frame.
+            _lastFrame = DateTimeOffset.MaxValue;
         }
     }
 

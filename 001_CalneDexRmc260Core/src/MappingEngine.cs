@@ -297,7 +297,8 @@ public static class MappingEngine
         // its press record.
         bool analog = kind is ControlKind.Knob or ControlKind.TBar;
         var primary = analog ? EventKind.ValueChange : EventKind.Press;
-        if (local.Any(m => m.Event == primary && m.Status == MapStatus.Confirmed && m.Origin == DataOrigin.Hardware))
+        // Only the control's own record confirms it, as in Completion and NextUnmapped.
+        if (local.Any(m => m.ControlId == controlId && m.Event == primary && m.Status == MapStatus.Confirmed && m.Origin == DataOrigin.Hardware))
         {
             return MapStatus.Confirmed;
         }

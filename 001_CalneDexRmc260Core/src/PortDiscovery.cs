@@ -45,14 +45,18 @@ public static class PortDiscovery
         {
             using var searcher = new ManagementObjectSearcher(
                 "SELECT Caption FROM Win32_PnPEntity WHERE Caption LIKE '%(COM%'");
-            foreach (ManagementBaseObject item in searcher.Get())
+            using var found = searcher.Get();
+            foreach (ManagementBaseObject item in found)
             {
-                var caption = item["Caption"]?.ToString();
-                if (string.IsNullOrWhiteSpace(caption)) continue;
-                // Pulls the "COMn" token out of a caption such as "... (COM3)" to key the
-                // dictionary; a later caption naming the same port replaces an earlier one.
-                var match = Regex.Match(caption, @"\((COM\d+)\)", RegexOptions.IgnoreCase);
-                if (match.Success) result[match.Groups[1].Value] = caption;
+                using (item)
+                {
+                    var caption = item["Caption"]?.ToString();
+                    if (string.IsNullOrWhiteSpace(caption)) continue;
+                    // Pulls the "COMn" token out of a caption such as "... (COM3)" to key the
+                    // dictionary; a later caption naming the same port replaces an earlier one.
+                    var match = Regex.Match(caption, @"\((COM\d+)\)", RegexOptions.IgnoreCase);
+                    if (match.Success) result[match.Groups[1].Value] = caption;
+                }
             }
         }
         catch { /* WMI je len enrichment. */ }
