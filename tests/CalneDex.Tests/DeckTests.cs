@@ -43,6 +43,11 @@ public class DeckTests
     {
         UiText.Use(UiLanguage.English);
         Assert.Equal("b", UiText.T("a", "b"));
+        using var atem = new AtemLink();
+        var failures = new List<string>();
+        atem.Failed += failures.Add;
+        atem.Use(" ");
+        Assert.Equal("No ATEM address provided", Assert.Single(failures));
         UiText.Use("EN");
         Assert.Equal("a", UiText.T("a", "b"));
     }
@@ -113,9 +118,13 @@ public class DeckTests
                 context.Response.Close();
             }
         });
+        UiText.Use(UiLanguage.Default);
         var update = await UpdateCheck.LookAsync($"http://127.0.0.1:{port}/new.json");
         Assert.True(update.Available);
-        Assert.False((await UpdateCheck.LookAsync($"http://127.0.0.1:{port}/bad.json")).Available);
+        var bad = await UpdateCheck.LookAsync($"http://127.0.0.1:{port}/bad.json");
+        Assert.False(bad.Available);
+        // Slovak, the default language, shows the Slovak text of each pair.
+        Assert.DoesNotMatch(@"\p{IsHangulSyllables}", update.Message + bad.Message);
         Assert.False((await UpdateCheck.LookAsync($"http://127.0.0.1:{port}/same.json")).Available);
         var saved = await UpdateCheck.DownloadAsync(update.DownloadUrl);
         Assert.Equal("payload", File.ReadAllText(saved));

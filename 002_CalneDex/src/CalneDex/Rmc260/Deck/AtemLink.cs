@@ -62,7 +62,7 @@ public sealed partial class AtemLink : IDisposable
     public void Use(string host)
     {
         host = host.Trim();
-        if (host.Length == 0) { Failed?.Invoke(UiText.T("No ATEM address provided", "未提供 ATEM 地址")); return; }
+        if (host.Length == 0) { Failed?.Invoke(UiText.T("Nie je zadaná adresa ATEM", "No ATEM address provided")); return; }
         lock (_gate)
         {
             // Being ready on the same address, compared without case, means nothing to do; while
@@ -102,7 +102,7 @@ public sealed partial class AtemLink : IDisposable
     /// Until the link is ready, commands are refused with a Failed message, raised on the caller's
     /// thread inside the lock.
     /// </summary>
-    private void Queue(Action action) { lock (_gate) { if (!_readyForCommands) { Failed?.Invoke(UiText.T("Still connecting to ATEM", "正在连接 ATEM")); return; } _commands.Enqueue(action); } _wake.Set(); }
+    private void Queue(Action action) { lock (_gate) { if (!_readyForCommands) { Failed?.Invoke(UiText.T("Pripájanie k ATEM ešte prebieha", "Still connecting to ATEM")); return; } _commands.Enqueue(action); } _wake.Set(); }
     /// <summary>
     /// A COM or invalid-operation error empties the rest of the queue, reports its message and
     /// returns false; other exception types propagate.
@@ -237,12 +237,12 @@ public sealed partial class AtemLink : IDisposable
     /// </summary>
     private static string Reason(int value) => value switch
     {
-        0x63666e72 => UiText.T("another control client is already attached", "另一个控制客户端已连接"),
-        0x63666966 => UiText.T("an ATEM API version mismatch", "ATEM API 版本不匹配"),
-        0x63666364 => UiText.T("ATEM rejected the connection", "ATEM 拒绝连接"),
-        0x63667373 => UiText.T("no ATEM switcher found", "未发现 ATEM 切换台"),
-        0x63667374 => UiText.T("given ATEM address is not a switcher", "提供的地址不是 ATEM 切换台"),
-        _ => UiText.T("connection failed", "连接失败"),
+        0x63666e72 => UiText.T("je už pripojený iný ovládací klient", "another control client is already attached"),
+        0x63666966 => UiText.T("nezhoduje sa verzia ATEM API", "an ATEM API version mismatch"),
+        0x63666364 => UiText.T("ATEM odmietol pripojenie", "ATEM rejected the connection"),
+        0x63667373 => UiText.T("nenašiel sa žiadny strihový pult ATEM", "no ATEM switcher found"),
+        0x63667374 => UiText.T("zadaná adresa nie je strihový pult ATEM", "given ATEM address is not a switcher"),
+        _ => UiText.T("pripojenie zlyhalo", "connection failed"),
     };
 }
 /// <summary>

@@ -200,7 +200,8 @@ public sealed class DeckProfile
     /// </summary>
     public void Save()
     {
-        if (string.IsNullOrWhiteSpace(Name)) Name = StringTable.Str48();
+        // Trimmed as the pointer is read back, so Find matches the stored name after a reload.
+        Name = string.IsNullOrWhiteSpace(Name) ? StringTable.Str48() : Name.Trim();
         Target = NormalizeTarget(Target);
         var dir = ProfileDir(Target);
         Directory.CreateDirectory(dir);

@@ -1880,7 +1880,8 @@ public partial class MainWindow : Window
     private void MergeAudioState(VmixSnapshot snapshot, List<VmixTile> tiles)
     {
         if (!IsEncoderEchoPending(StringTable.Str147(), snapshot.MasterVolume)) _masterVolume = snapshot.MasterVolume;
-        _masterMuted = snapshot.MasterMuted;
+        // A mute press holds its local state until the mixer can have applied it.
+        if (DateTime.UtcNow >= _echoHoldUntil) _masterMuted = snapshot.MasterMuted;
         if (!IsEncoderEchoPending(StringTable.Str149(), snapshot.Headphones)) _headphones = snapshot.Headphones;
         // Buses arrive comma-separated; at most seven are read, unparsable entries are skipped and
         // values are clamped to 0 to 100.
@@ -1897,6 +1898,8 @@ public partial class MainWindow : Window
         foreach (var tile in tiles)
         {
             var merged = tile;
+            // A tile's mute press holds in the same way as the master's.
+            if (DateTime.UtcNow < _echoHoldUntil && previous.FirstOrDefault(item => item.Number == tile.Number) is { Number: > 0 } held) merged.Muted = held.Muted;
             // Only the tile and property the encoder last turned keep their old value while an
             // echo is pending; all other fields take the incoming values.
             if (tile.Number == _encoderTile && AudioPropertyOf(_encoderTarget) is { } property)
@@ -2107,6 +2110,8 @@ public partial class MainWindow : Window
         }
         // A value still pending for another target or tile is posted first so it is not lost.
         if (_encoderPending && (_encoderTarget != target || _encoderTile != tileNumber)) FlushEncoder();
+        // The last sent value belongs to the previous target, so the new one sends even an equal value.
+        if (_encoderTarget != target || _encoderTile != tileNumber) _encoderSentValue = int.MinValue;
         var now = DateTime.UtcNow;
         var sinceLast = _encoderTurnedAt == default ? 1000d : (now - _encoderTurnedAt).TotalMilliseconds;
         // After 160 ms idle or a change of target, the value is re-read from local state, which

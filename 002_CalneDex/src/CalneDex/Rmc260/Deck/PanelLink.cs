@@ -301,7 +301,7 @@ namespace CalneDex.Rmc260.Deck
                                 wakePrg = (byte[])wakePrefix.Clone();
                             retryActive = false;
                             epoch++;
-                            oldTimer = retryTimer;
+                            oldTimer ??= retryTimer;
                             retryTimer = null;
                         }
                         else if (wake && !retryActive && IsRetryRequest(f))

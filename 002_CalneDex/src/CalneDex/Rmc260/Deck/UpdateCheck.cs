@@ -50,20 +50,20 @@ public static class UpdateCheck
             if (!Version.TryParse(Normalized(latest), out Version? l) ||
                 !Version.TryParse(Normalized(CurrentVersion), out Version? c))
             {
-                return new UpdateInfo { Message = UiText.T("버전 형식을 해석하지 못했습니다", "Could not read the version format.") };
+                return new UpdateInfo { Message = UiText.T("Formát verzie sa nepodarilo prečítať.", "Could not read the version format.") };
             }
             if (l <= c)
             {
-                return new UpdateInfo { Message = UiText.T("최신 버전입니다 — v" + CurrentVersion + ".", "Up to date - v" + CurrentVersion + ".") };
+                return new UpdateInfo { Message = UiText.T("Máte najnovšiu verziu - v" + CurrentVersion + ".", "Up to date - v" + CurrentVersion + ".") };
             }
-            string message = UiText.T("새 버전 가능: v" + latest + ".",
+            string message = UiText.T("K dispozícii je nová verzia: v" + latest + ".",
                                       "Update available: v" + latest + ".");
             if (notes.Length > 0) message += " - " + notes;
             return new UpdateInfo { Message = message, DownloadUrl = installerUrl, Available = installerUrl.Length > 0 };
         }
         catch (Exception e) when (e is HttpRequestException or TaskCanceledException or JsonException or InvalidOperationException)
         {
-            return new UpdateInfo { Message = UiText.T("버전 정보를 받지 못했습니다 — 네트워크를 확인하세요",
+            return new UpdateInfo { Message = UiText.T("Informácie o verzii sa nepodarilo získať - skontrolujte sieť.",
                                                        "Unable to fetch update info - check the network.") };
         }
     }
@@ -84,7 +84,7 @@ public static class UpdateCheck
         var uri = new Uri(url);
         if (uri.Scheme != Uri.UriSchemeHttps && uri.Scheme != Uri.UriSchemeHttp)
         {
-            throw new InvalidOperationException(UiText.T("다운로드 URL이 올바르지 않음 (http/https만 허용)",
+            throw new InvalidOperationException(UiText.T("Neplatná adresa na stiahnutie (len http/https)",
                                                          "Invalid download URL (http/https only)"));
         }
         string name = Path.GetFileName(uri.LocalPath);

@@ -148,7 +148,8 @@ public sealed class VmixLink : IDisposable
                 lock (_lock)
                 {
                     Disconnect();
-                    if (_disposed)
+                    // A failure caused by Hold or Dispose closing the connection is not reported.
+                    if (_disposed || _paused)
                     {
                         _running = false;
                         return;
@@ -166,16 +167,28 @@ public sealed class VmixLink : IDisposable
             return;
         }
         var client = new TcpClient();
-        if (!client.ConnectAsync(b, c).Wait(TimeSpan.FromMilliseconds(800)))
+        try
+        {
+            if (!client.ConnectAsync(b, c).Wait(TimeSpan.FromMilliseconds(800)))
+            {
+                throw new TimeoutException("연결 실패(800ms) — " + b + ":" + c.ToString());
+            }
+        }
+        catch
         {
             client.Dispose();
-            throw new TimeoutException("연결 실패(800ms) — " + b + ":" + c.ToString());
+            throw;
         }
         var stream = client.GetStream();
         stream.ReadTimeout = 800;
         stream.WriteTimeout = 800;
-        _client = client;
-        _stream = stream;
+        lock (_lock)
+        {
+            // A Hold or Dispose while connecting keeps the link closed.
+            if (_disposed || _paused) { client.Dispose(); throw new OperationCanceledException(); }
+            _client = client;
+            _stream = stream;
+        }
         _buffer.Clear();
         string banner = ReadLine();
         if (banner.IndexOf("OK", StringComparison.OrdinalIgnoreCase) < 0)

@@ -88,7 +88,7 @@ public sealed class VmixWatch : IDisposable
             // filtered types thrown by a handler is also caught below and reported through Failed.
             Updated?.Invoke(snap);
         }
-        catch (Exception e) when (e is HttpRequestException or TaskCanceledException or System.Xml.XmlException or InvalidOperationException)
+        catch (Exception e) when (e is HttpRequestException or TaskCanceledException or System.Xml.XmlException or InvalidOperationException or FormatException)
         {
             // timeout/odmowa/parse — zgłaszany tylko pierwszy błąd serii
             if (!_failNotified) { _failNotified = true; Failed?.Invoke(UiText.T(Resources.StringTable.CachedString1375(), Resources.StringTable.CachedString1376())); }
@@ -114,11 +114,11 @@ public sealed class VmixWatch : IDisposable
             Recording: string.Equals(root?.Element(Resources.StringTable.CachedString1270())?.Value, Resources.StringTable.CachedString1269(), StringComparison.OrdinalIgnoreCase),
             Streaming: string.Equals(root?.Element(Resources.StringTable.CachedString1271())?.Value, Resources.StringTable.CachedString1269(), StringComparison.OrdinalIgnoreCase),
             MultiCorder: string.Equals(root?.Element(Resources.StringTable.CachedString1272())?.Value, Resources.StringTable.CachedString1269(), StringComparison.OrdinalIgnoreCase),
-            MasterVolume: (int?)root?.Element(Resources.StringTable.GetString690())?.Element(Resources.StringTable.CachedString1273())?.Attribute(Resources.StringTable.CachedString1274()) ?? 100,
+            MasterVolume: Volume(root?.Element(Resources.StringTable.GetString690())?.Element(Resources.StringTable.CachedString1273())?.Attribute(Resources.StringTable.CachedString1274())),
             MasterMuted: string.Equals((string?)root?.Element(Resources.StringTable.GetString690())?.Element(Resources.StringTable.CachedString1273())?.Attribute(Resources.StringTable.CachedString1275()), Resources.StringTable.CachedString1269(), StringComparison.OrdinalIgnoreCase),
             Tiles: Tiles(root),
             Buses: Buses(root),
-            Headphones: (int?)root?.Element(Resources.StringTable.GetString690())?.Element(Resources.StringTable.CachedString1273())?.Attribute(Resources.StringTable.CachedString1276()) ?? 100);
+            Headphones: Volume(root?.Element(Resources.StringTable.GetString690())?.Element(Resources.StringTable.CachedString1273())?.Attribute(Resources.StringTable.CachedString1276())));
     }
 
     /// <summary>
@@ -133,7 +133,7 @@ public sealed class VmixWatch : IDisposable
         string[] suffix = new[] { Resources.StringTable.CachedString1277(), Resources.StringTable.CachedString1278(), Resources.StringTable.CachedString1279(), Resources.StringTable.CachedString1280(), Resources.StringTable.CachedString1281(), Resources.StringTable.CachedString1282(), Resources.StringTable.CachedString1283() };
         for (int i = 0; i < suffix.Length; i++)
         {
-            rows[i] = ((int?)mix?.Element(Resources.StringTable.CachedString1284() + suffix[i])?.Attribute(Resources.StringTable.CachedString1274()) ?? 100).ToString();
+            rows[i] = Volume(mix?.Element(Resources.StringTable.CachedString1284() + suffix[i])?.Attribute(Resources.StringTable.CachedString1274())).ToString();
         }
         return string.Join(Resources.StringTable.CachedString1285(), rows);
     }
@@ -159,7 +159,7 @@ public sealed class VmixWatch : IDisposable
             // tabs and vertical bars are replaced by spaces.
             string title = ((string?)input.Attribute(Resources.StringTable.CachedString1289()) ?? (string?)input.Attribute(Resources.StringTable.CachedString1290()) ?? Resources.StringTable.Str3()).Replace('\t', ' ').Replace('|', ' ');
             bool muted = input.Attribute(Resources.StringTable.CachedString1274()) != null;
-            int volume = (int?)input.Attribute(Resources.StringTable.CachedString1274()) ?? 100;
+            int volume = Volume(input.Attribute(Resources.StringTable.CachedString1274()));
             bool bass = string.Equals((string?)input.Attribute(Resources.StringTable.CachedString1275()), Resources.StringTable.CachedString1269(), StringComparison.OrdinalIgnoreCase);
             // Balance is kept within 0..24: 30 becomes 24 and -5 becomes 0.
             int balance = Math.Clamp((int?)input.Attribute(Resources.StringTable.CachedString1291()) ?? 0, 0, 24);
@@ -189,6 +189,12 @@ public sealed class VmixWatch : IDisposable
         }
         return (int)Math.Clamp(Math.Round(value), -100d, 100d);
     }
+
+    /// <summary>
+    /// vMix reports volumes with decimals, such as 74.41, which round to a whole percentage; a
+    /// missing attribute gives 100.
+    /// </summary>
+    private static int Volume(XAttribute? attribute) => attribute is null ? 100 : (int)Math.Round((double)attribute);
 
     /// <summary>
     /// A missing element or non-integer text gives 0, so 0 covers both absent and unreadable
