@@ -142,11 +142,11 @@ public partial class SetupWindow : System.Windows.Window
             WorkText.Text = _english ? "The program is ready. The language stays as you chose it here." : "Program je pripravený. Jazyk ostane tak, ako si ho vybral tu.";
             RunButton.Visibility = Visibility.Visible;
         }
-        catch (Exception ex) when (ex is IOException or UnauthorizedAccessException or InvalidDataException)
+        catch (Exception ex) when (ex is IOException or UnauthorizedAccessException or InvalidDataException or InvalidOperationException or COMException)
         {
-            // Only I/O, access and invalid-data errors land here, and the exception message is
-            // shown as it is. The Run button stays hidden, so nothing can be launched after a
-            // failure.
+            // I/O, access, invalid-data and shortcut (shell) errors land here, and the exception
+            // message is shown as it is. The Run button stays hidden, so nothing can be launched
+            // after a failure.
             WorkHeading.Text = _english ? "Installation failed" : "Inštalácia zlyhala";
             WorkText.Text = ex.Message;
         }
@@ -185,7 +185,19 @@ public partial class SetupWindow : System.Windows.Window
         // Disabled before the background removal so a second click cannot start another
         // RemoveFiles.
         RunButton.IsEnabled = false;
-        await Task.Run(RemoveFiles);
+        try
+        {
+            await Task.Run(RemoveFiles);
+        }
+        catch (Exception ex) when (ex is IOException or UnauthorizedAccessException)
+        {
+            // A file in use or denied stops the removal; the message is shown and the button
+            // allows another try.
+            WorkHeading.Text = _english ? "Removal failed" : "Odstránenie zlyhalo";
+            WorkText.Text = ex.Message;
+            RunButton.IsEnabled = true;
+            return;
+        }
         WorkHeading.Text = _english ? "Removed" : "Odstránené";
         WorkText.Text = _english ? "The program has been removed." : "Program je odstránený.";
         RunButton.Visibility = Visibility.Collapsed;
@@ -232,8 +244,14 @@ public partial class SetupWindow : System.Windows.Window
             input.CopyTo(output);
         // Overwrite lets a reinstall replace existing files. Files that are not in the archive
         // stay in place.
-        ZipFile.ExtractToDirectory(zip, folder, true);
-        File.Delete(zip);
+        try
+        {
+            ZipFile.ExtractToDirectory(zip, folder, true);
+        }
+        finally
+        {
+            File.Delete(zip);
+        }
         string exe = Path.Combine(folder, "CALNEDEX.RMC260DECK.exe");
         // Fails before the language, setup copy or shortcuts are written if the archive lacked the
         // main executable.
@@ -265,11 +283,18 @@ public partial class SetupWindow : System.Windows.Window
         string file = Path.Combine(folder, "settings.json");
         JsonObject settings;
         // Existing keys are kept and only Language is overwritten. A file whose JSON root is not
-        // an object, such as an array, is replaced by a new object.
-        if (File.Exists(file))
-            settings = JsonNode.Parse(File.ReadAllText(file)) as JsonObject ?? new JsonObject();
-        else
+        // an object, such as an array, or that is not valid JSON, is replaced by a new object.
+        try
+        {
+            if (File.Exists(file))
+                settings = JsonNode.Parse(File.ReadAllText(file)) as JsonObject ?? new JsonObject();
+            else
+                settings = new JsonObject();
+        }
+        catch (JsonException)
+        {
             settings = new JsonObject();
+        }
         settings["Language"] = language;
         File.WriteAllText(file, settings.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
     }
