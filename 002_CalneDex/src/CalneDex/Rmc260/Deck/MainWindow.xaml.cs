@@ -1880,8 +1880,10 @@ public partial class MainWindow : Window
     private void MergeAudioState(VmixSnapshot snapshot, List<VmixTile> tiles)
     {
         if (!IsEncoderEchoPending(StringTable.Str147(), snapshot.MasterVolume)) _masterVolume = snapshot.MasterVolume;
-        // A mute press holds its local state until the mixer can have applied it.
-        if (DateTime.UtcNow >= _echoHoldUntil) _masterMuted = snapshot.MasterMuted;
+        // A mute press, of the master or a tile, holds its local state until the mixer can have
+        // applied it.
+        var muteHeld = DateTime.UtcNow < _echoHoldUntil;
+        if (!muteHeld) _masterMuted = snapshot.MasterMuted;
         if (!IsEncoderEchoPending(StringTable.Str149(), snapshot.Headphones)) _headphones = snapshot.Headphones;
         // Buses arrive comma-separated; at most seven are read, unparsable entries are skipped and
         // values are clamped to 0 to 100.
@@ -1898,8 +1900,7 @@ public partial class MainWindow : Window
         foreach (var tile in tiles)
         {
             var merged = tile;
-            // A tile's mute press holds in the same way as the master's.
-            if (DateTime.UtcNow < _echoHoldUntil && previous.FirstOrDefault(item => item.Number == tile.Number) is { Number: > 0 } held) merged.Muted = held.Muted;
+            if (muteHeld && previous.FirstOrDefault(item => item.Number == tile.Number) is { Number: > 0 } held) merged.Muted = held.Muted;
             // Only the tile and property the encoder last turned keep their old value while an
             // echo is pending; all other fields take the incoming values.
             if (tile.Number == _encoderTile && AudioPropertyOf(_encoderTarget) is { } property)
