@@ -8,11 +8,12 @@ using System.Threading.Tasks;
 namespace CalneDex.Rmc260.Deck;
 
 /// <summary>
-/// 업데이트 확인 — 공개 버전 정보 URL에서 버전을 받아 현재 버전과 비교한다(자동 설치 없음).
+/// Update check: reads the version from the public version manifest and compares it with the
+/// current version (nothing is installed automatically).
 /// </summary>
 public static class UpdateCheck
 {
-    /// <summary>앱의 현재 버전 — 어셈블리 InformationalVersion → AssemblyVersion 순.</summary>
+    /// <summary>The app's current version: the assembly's InformationalVersion, else its AssemblyVersion.</summary>
     public static string CurrentVersion
     {
         get
@@ -34,7 +35,7 @@ public static class UpdateCheck
         return Assembly.GetExecutingAssembly().GetName().Version?.ToString(3) ?? "0.0.0";
     }
 
-    /// <summary>버전 정보 URL에서 버전·설치파일 URL을 받아 현재 버전과 비교한다.</summary>
+    /// <summary>Reads the version and installer URL from the manifest and compares the version with the current one.</summary>
     public static async Task<UpdateInfo> LookAsync(string url)
     {
         var target = string.IsNullOrWhiteSpace(url) ? DefaultManifestUrl() : url;
@@ -77,8 +78,8 @@ public static class UpdateCheck
         _ => b,
     };
 
-    /// <summary>설치파일을 받아 사용자 폴더 하위에 저장한다.
-    /// 받기만 하고 자동 설치하지 않는다.</summary>
+    /// <summary>Downloads the installer into a folder under the user's profile.
+    /// It only downloads; nothing is installed automatically.</summary>
     public static async Task<string> DownloadAsync(string url)
     {
         var uri = new Uri(url);

@@ -9,8 +9,8 @@ using System.Threading.Tasks;
 namespace CalneDex.Rmc260.Deck;
 
 /// <summary>
-/// vMix TCP 연결 — vMix TCP API(기본 8099)로 명령을 보낸다.
-/// 요청은 한 줄 단위이며, 연결은 유지하며 명령을 순차 전송한다.
+/// vMix TCP link: sends commands through the vMix TCP API (8099 by default).
+/// Each request is one line; the connection is kept open and commands are sent in order.
 /// </summary>
 public sealed class VmixLink : IDisposable
 {
@@ -24,7 +24,7 @@ public sealed class VmixLink : IDisposable
     private int _port = 8099;
     private bool _running;
     private bool _disposed;
-    private bool _paused;          // Hold 중 — 명령이 쌓이지 않게 막음
+    private bool _paused;          // during Hold: keeps commands from piling up
 
     public event Action<string>? Failed;
 
@@ -36,9 +36,9 @@ public sealed class VmixLink : IDisposable
         b.StartsWith("AUDIOMASTERVOLUME ", StringComparison.Ordinal) ||
         b.StartsWith("FUNCTION AudioProgram", StringComparison.Ordinal) && b.Contains("Value=", StringComparison.Ordinal);
 
-    /// <summary>명령을 큐에 넣고 백그라운드에서 순차 전송한다.</summary>
-    /// <param name="replaceAudio">true면 큐에 남은 오디오 명령을 비우고 새 명령을 넣는다(마지막 값만 전송).
-    /// replaceFader와 같은 용도.</param>
+    /// <summary>Queues the commands and sends them in order in the background.</summary>
+    /// <param name="replaceAudio">When true, audio commands still queued are dropped before the new ones
+    /// are added (only the last value is sent); the same purpose as replaceFader.</param>
     public void Post(string host, int port, IReadOnlyList<string> commands, bool replaceFader, bool replaceAudio = false)
     {
         lock (_lock)
@@ -80,7 +80,7 @@ public sealed class VmixLink : IDisposable
         }
     }
 
-    /// <summary>true면 대기 명령을 비우고 연결을 닫으며 Post를 막는다.</summary>
+    /// <summary>When true, drops the waiting commands, closes the connection and blocks Post.</summary>
     public void Hold(bool hold)
     {
         lock (_lock)
@@ -203,7 +203,7 @@ public sealed class VmixLink : IDisposable
         _stream!.Write(data, 0, data.Length);
     }
 
-    /// <summary>응답 한 줄(\r\n)을 읽는다.</summary>
+    /// <summary>Reads one response line (\r\n).</summary>
     private string ReadLine()
     {
         for (;;)
@@ -235,5 +235,5 @@ public sealed class VmixLink : IDisposable
     }
 }
 
-/// <summary>vMix 타일 정보.</summary>
+/// <summary>One vMix input tile.</summary>
 public record struct VmixTile(int Number, string Title, int Volume, bool Muted, int Gain, int Balance, bool HasAudio);

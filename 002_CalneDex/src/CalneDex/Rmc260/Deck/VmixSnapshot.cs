@@ -1,4 +1,4 @@
-// Fotografia stanu vMix i odpytywanie jego API HTTP.
+// A snapshot of vMix's state, and the polling of its HTTP API.
 
 using System;
 using System.Linq;
@@ -10,15 +10,15 @@ using DeckControls;
 
 namespace CalneDex.Rmc260.Deck;
 
-/// <summary>Fotografia stanu vMix. `Program` i `Preview` to numery inputów (0 — brak lub nieczytelne).
-/// `Tiles` opisuje inputy wiersz po wierszu, `Buses` to głośności siedmiu szyn audio.</summary>
+/// <summary>A snapshot of vMix's state. `Program` and `Preview` are input numbers (0: none or unreadable).
+/// `Tiles` describes the inputs row by row, `Buses` holds the volumes of the seven audio buses.</summary>
 public record struct VmixSnapshot(
     int Program, int Preview,
     bool Overlay1, bool Overlay2, bool Overlay3, bool Overlay4,
     bool FadeToBlack, bool Recording, bool Streaming, bool MultiCorder,
     int MasterVolume, bool MasterMuted, string Tiles, string Buses, int Headphones)
 {
-    /// <summary>Overlay o numerze vMix (1..4); poza zakresem — false.</summary>
+    /// <summary>The overlay with this vMix number (1..4); out of range gives false.</summary>
     public bool Overlay(int number) => number switch
     {
         1 => Overlay1,
@@ -29,7 +29,7 @@ public record struct VmixSnapshot(
     };
 }
 
-/// <summary>Odpytuje `GET /api` vMixa co 300 ms i każdą odczytaną fotografię podaje
+/// <summary>Polls vMix's `GET /api` every 300 ms and hands each snapshot read to
 /// <see cref="Updated"/>.</summary>
 public sealed class VmixWatch : IDisposable
 {
@@ -54,10 +54,10 @@ public sealed class VmixWatch : IDisposable
     /// </summary>
     private bool _failNotified;
     public event Action<VmixSnapshot>? Updated;
-    public event Action<string>? Failed;   // powód (pierwsze niepowodzenie serii)
+    public event Action<string>? Failed;   // the reason (first failure of a series)
     public VmixWatch(Func<(string Host, int Port)> endpoint) => _endpoint = endpoint;
 
-    /// <summary>Wystartuj odpytywanie (endpoint czytany co tick — zmiana hosta działa bez restartu).</summary>
+    /// <summary>Starts polling (the endpoint is read on every tick, so a host change works without a restart).</summary>
     public void Start()
     {
         _timer?.Dispose();
@@ -66,7 +66,7 @@ public sealed class VmixWatch : IDisposable
         _timer = new Timer(state => _ = TickAsync(), null, dueTime: 200, period: 300);
     }
 
-    /// <summary>Wstrzymaj odpytywanie.</summary>
+    /// <summary>Pauses polling.</summary>
     public void Pause() { _timer?.Dispose(); _timer = null; }
     public void Dispose() { _timer?.Dispose(); _http.Dispose(); }
 
@@ -90,14 +90,14 @@ public sealed class VmixWatch : IDisposable
         }
         catch (Exception e) when (e is HttpRequestException or TaskCanceledException or System.Xml.XmlException or InvalidOperationException or FormatException)
         {
-            // timeout/odmowa/parse — zgłaszany tylko pierwszy błąd serii
+            // timeout, refusal or parse error: only the first failure of a series is reported
             if (!_failNotified) { _failNotified = true; Failed?.Invoke(UiText.T(Resources.StringTable.CachedString1375(), Resources.StringTable.CachedString1376())); }
         }
         finally { Interlocked.Exchange(ref _busy, 0); }
     }
 
-    /// <summary>Parsuje XML z `/api`: numery inputów, flagi (porównanie bez wielkości liter) i głośności;
-    /// brak atrybutu głośności = 100.</summary>
+    /// <summary>Parses the XML from `/api`: input numbers, flags (compared ignoring case) and volumes;
+    /// a missing volume attribute gives 100.</summary>
     private static VmixSnapshot Parse(string xml)
     {
         // Every lookup is null-propagated, so a missing element or attribute gives 0, false or

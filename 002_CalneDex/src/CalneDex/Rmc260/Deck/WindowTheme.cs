@@ -9,7 +9,7 @@ using System.Windows.Interop;
 
 namespace CalneDex.Rmc260.Deck;
 
-/// <summary>Ciemny pasek tytułu okna (DWM): tryb ciemny, czarny pasek i ramka, jasny tekst.</summary>
+/// <summary>Dark window title bar (DWM): dark mode, black bar and border, light text.</summary>
 public static class WindowTheme
 {
     private const int DwmwaUseImmersiveDarkMode = 20;
