@@ -55,21 +55,21 @@ public static class FrameBook
 			// key prefix. Value 3 under 194 gives the key Str80 followed by "3".
 			case 193:
 			{
-				string text = SpeedToken(value);
-				if (text != null)
+				string speed = SpeedToken(value);
+				if (speed != null)
 				{
-					string text2 = StringTable.Str78() + text;
-					return new PanelGesture(text2, text2, StringTable.Str79());
+					string key = StringTable.Str78() + speed;
+					return new PanelGesture(key, key, StringTable.Str79());
 				}
 				break;
 			}
 			case 194:
 			{
-				string text3 = SpeedToken(value);
-				if (text3 != null)
+				string speed = SpeedToken(value);
+				if (speed != null)
 				{
-					string text4 = StringTable.Str80() + text3;
-					return new PanelGesture(text4, text4, StringTable.Str79());
+					string key = StringTable.Str80() + speed;
+					return new PanelGesture(key, key, StringTable.Str79());
 				}
 				break;
 			}

@@ -45,15 +45,15 @@ public static class UpdateCheck
             string body = await client.GetStringAsync(target.Trim());
             using JsonDocument document = JsonDocument.Parse(body);
             JsonElement root = document.RootElement;
-            string latest = root.TryGetProperty("version", out JsonElement value) ? value.GetString() ?? "" : "";
-            string notes = root.TryGetProperty("notes", out JsonElement valueN) ? valueN.GetString() ?? "" : "";
-            string installerUrl = root.TryGetProperty("installer_url", out JsonElement valueI) ? valueI.GetString() ?? "" : "";
-            if (!Version.TryParse(Normalized(latest), out Version? l) ||
-                !Version.TryParse(Normalized(CurrentVersion), out Version? c))
+            string latest = root.TryGetProperty("version", out JsonElement versionValue) ? versionValue.GetString() ?? "" : "";
+            string notes = root.TryGetProperty("notes", out JsonElement notesValue) ? notesValue.GetString() ?? "" : "";
+            string installerUrl = root.TryGetProperty("installer_url", out JsonElement installerValue) ? installerValue.GetString() ?? "" : "";
+            if (!Version.TryParse(Normalized(latest), out Version? latestVersion) ||
+                !Version.TryParse(Normalized(CurrentVersion), out Version? currentVersion))
             {
                 return new UpdateInfo { Message = UiText.T("Formát verzie sa nepodarilo prečítať.", "Could not read the version format.") };
             }
-            if (l <= c)
+            if (latestVersion <= currentVersion)
             {
                 return new UpdateInfo { Message = UiText.T("Máte najnovšiu verziu - v" + CurrentVersion + ".", "Up to date - v" + CurrentVersion + ".") };
             }
@@ -71,11 +71,11 @@ public static class UpdateCheck
 
     private static string DefaultManifestUrl() => DeploymentSource.UpdateManifestUrl;
 
-    private static string Normalized(string b) => b.Split('.', StringSplitOptions.RemoveEmptyEntries).Length switch
+    private static string Normalized(string version) => version.Split('.', StringSplitOptions.RemoveEmptyEntries).Length switch
     {
-        1 => b + ".0.0",
-        2 => b + ".0",
-        _ => b,
+        1 => version + ".0.0",
+        2 => version + ".0",
+        _ => version,
     };
 
     /// <summary>Downloads the installer into a folder under the user's profile.

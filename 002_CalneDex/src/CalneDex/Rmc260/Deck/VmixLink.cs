@@ -28,13 +28,13 @@ public sealed class VmixLink : IDisposable
 
     public event Action<string>? Failed;
 
-    private static bool IsAudioCommand(string b) =>
-        b.StartsWith("VOLUME ", StringComparison.Ordinal) ||
-        b.StartsWith("AUDIOVOLUME ", StringComparison.Ordinal) ||
-        b.StartsWith("AUDIOGAIN ", StringComparison.Ordinal) ||
-        b.StartsWith("AUDIOBALANCE ", StringComparison.Ordinal) ||
-        b.StartsWith("AUDIOMASTERVOLUME ", StringComparison.Ordinal) ||
-        b.StartsWith("FUNCTION AudioProgram", StringComparison.Ordinal) && b.Contains("Value=", StringComparison.Ordinal);
+    private static bool IsAudioCommand(string command) =>
+        command.StartsWith("VOLUME ", StringComparison.Ordinal) ||
+        command.StartsWith("AUDIOVOLUME ", StringComparison.Ordinal) ||
+        command.StartsWith("AUDIOGAIN ", StringComparison.Ordinal) ||
+        command.StartsWith("AUDIOBALANCE ", StringComparison.Ordinal) ||
+        command.StartsWith("AUDIOMASTERVOLUME ", StringComparison.Ordinal) ||
+        command.StartsWith("FUNCTION AudioProgram", StringComparison.Ordinal) && command.Contains("Value=", StringComparison.Ordinal);
 
     /// <summary>Queues the commands and sends them in order in the background.</summary>
     /// <param name="replaceAudio">When true, audio commands still queued are dropped before the new ones
@@ -51,7 +51,7 @@ public sealed class VmixLink : IDisposable
             _port = port;
             if (replaceFader)
             {
-                string[] kept = _queue.Where(b => !b.StartsWith("FADER_", StringComparison.Ordinal)).ToArray();
+                string[] kept = _queue.Where(queued => !queued.StartsWith("FADER_", StringComparison.Ordinal)).ToArray();
                 _queue.Clear();
                 foreach (string item in kept)
                 {
@@ -60,16 +60,16 @@ public sealed class VmixLink : IDisposable
             }
             if (replaceAudio)
             {
-                string[] kept = _queue.Where(b => !IsAudioCommand(b)).ToArray();
+                string[] kept = _queue.Where(queued => !IsAudioCommand(queued)).ToArray();
                 _queue.Clear();
                 foreach (string item in kept)
                 {
                     _queue.Enqueue(item);
                 }
             }
-            foreach (string c in commands)
+            foreach (string command in commands)
             {
-                _queue.Enqueue(c);
+                _queue.Enqueue(command);
             }
             if (_running)
             {
@@ -160,7 +160,7 @@ public sealed class VmixLink : IDisposable
         }
     }
 
-    private void Connect(string b, int c)
+    private void Connect(string host, int port)
     {
         if (_stream != null)
         {
@@ -169,9 +169,9 @@ public sealed class VmixLink : IDisposable
         var client = new TcpClient();
         try
         {
-            if (!client.ConnectAsync(b, c).Wait(TimeSpan.FromMilliseconds(800)))
+            if (!client.ConnectAsync(host, port).Wait(TimeSpan.FromMilliseconds(800)))
             {
-                throw new TimeoutException("연결 실패(800ms) — " + b + ":" + c.ToString());
+                throw new TimeoutException("연결 실패(800ms) — " + host + ":" + port.ToString());
             }
         }
         catch
@@ -197,9 +197,9 @@ public sealed class VmixLink : IDisposable
         }
     }
 
-    private void Send(string b)
+    private void Send(string command)
     {
-        byte[] data = Encoding.ASCII.GetBytes(b.Trim() + "\r\n");
+        byte[] data = Encoding.ASCII.GetBytes(command.Trim() + "\r\n");
         _stream!.Write(data, 0, data.Length);
     }
 
