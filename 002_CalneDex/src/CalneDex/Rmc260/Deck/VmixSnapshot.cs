@@ -140,7 +140,7 @@ public sealed class VmixWatch : IDisposable
 
     /// <summary>
     /// Builds one row per input with a positive number, rows joined by one separator and seven
-    /// fields per row (number, title, volume, bass flag, balance, mute trim, muted flag) joined by
+    /// fields per row (number, title, volume, muted flag, gain, balance, audio flag) joined by
     /// another.
     /// </summary>
     private static string Tiles(XElement? root)
@@ -158,15 +158,15 @@ public sealed class VmixWatch : IDisposable
             // The title falls back from one attribute to a second, then to a string-table default;
             // tabs and vertical bars are replaced by spaces.
             string title = ((string?)input.Attribute(Resources.StringTable.CachedString1289()) ?? (string?)input.Attribute(Resources.StringTable.CachedString1290()) ?? Resources.StringTable.Str3()).Replace('\t', ' ').Replace('|', ' ');
-            bool muted = input.Attribute(Resources.StringTable.CachedString1274()) != null;
+            bool hasAudio = input.Attribute(Resources.StringTable.CachedString1274()) != null;
             int volume = Volume(input.Attribute(Resources.StringTable.CachedString1274()));
-            bool bass = string.Equals((string?)input.Attribute(Resources.StringTable.CachedString1275()), Resources.StringTable.CachedString1269(), StringComparison.OrdinalIgnoreCase);
-            // Balance is kept within 0..24: 30 becomes 24 and -5 becomes 0.
-            int balance = Math.Clamp((int?)input.Attribute(Resources.StringTable.CachedString1291()) ?? 0, 0, 24);
-            int muteTrim = MuteTrim(input);
+            bool muted = string.Equals((string?)input.Attribute(Resources.StringTable.CachedString1275()), Resources.StringTable.CachedString1269(), StringComparison.OrdinalIgnoreCase);
+            // Gain is kept within 0..24: 30 becomes 24 and -5 becomes 0.
+            int gain = Math.Clamp((int?)input.Attribute(Resources.StringTable.CachedString1291()) ?? 0, 0, 24);
+            int balance = Balance(input);
             // Booleans are written as one of two string-table entries; input 3 with no volume
-            // attribute gives volume 100 and the false entry for muted.
-            rows.Add(number + Resources.StringTable.CachedString1292() + title + Resources.StringTable.CachedString1292() + volume + Resources.StringTable.CachedString1292() + (bass ? Resources.StringTable.hU() : Resources.StringTable.Hx()) + Resources.StringTable.CachedString1292() + balance + Resources.StringTable.CachedString1292() + muteTrim + Resources.StringTable.CachedString1292() + (muted ? Resources.StringTable.hU() : Resources.StringTable.Hx()));
+            // attribute gives volume 100 and the false entry for its audio flag.
+            rows.Add(number + Resources.StringTable.CachedString1292() + title + Resources.StringTable.CachedString1292() + volume + Resources.StringTable.CachedString1292() + (muted ? Resources.StringTable.hU() : Resources.StringTable.Hx()) + Resources.StringTable.CachedString1292() + gain + Resources.StringTable.CachedString1292() + balance + Resources.StringTable.CachedString1292() + (hasAudio ? Resources.StringTable.hU() : Resources.StringTable.Hx()));
         }
         return string.Join(Resources.StringTable.GetString705(), rows);
     }
@@ -175,7 +175,7 @@ public sealed class VmixWatch : IDisposable
     /// Returns the attribute as a whole percentage in -100..100, or 0 when it is absent or not a
     /// number in invariant culture.
     /// </summary>
-    private static int MuteTrim(XElement input)
+    private static int Balance(XElement input)
     {
         if (!double.TryParse((string?)input.Attribute(Resources.StringTable.CachedString1293()), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double value))
         {
