@@ -7,14 +7,9 @@
  * passes through ReadProfile, which fills missing collections and repairs out-of-range settings,
  * and every Save rewrites the profile and both pointers.
  */
-using System.Collections.Concurrent;
 using System.IO;
-using System.IO.Ports;
-using System.Net.Sockets;
 using System.Text.Json;
-using System.Windows;
 using Resources;
-using CalneDex.Rmc260.Core;
 
 namespace CalneDex.Rmc260.Deck;
 
@@ -73,7 +68,7 @@ public sealed class DeckProfile
     /// ProfileDir nests the per-target folders inside this folder, and EnsureLayout migrates any
     /// loose profile files it finds directly in it.
     /// </summary>
-    private static string OldRootDir    => Path.Combine(RootDir, StringTable.Str43());
+    private static string ProfilesFolder => Path.Combine(RootDir, StringTable.Str43());
     /// <summary>
     /// One pointer file per normalized target sits in the root, holding only the name of that
     /// target's last saved profile.
@@ -146,13 +141,12 @@ public sealed class DeckProfile
         string dir = ProfileDir(target);
         Directory.CreateDirectory(dir);
 
-        var names = Directory.EnumerateFiles(dir, StringTable.Str49())
-                             .Select(ReadProfile).Where(p => p is not null)
-                             .Select(p => p!.Name).Where(n => !string.IsNullOrWhiteSpace(n))
-                             .Distinct(StringComparer.OrdinalIgnoreCase)
-                             .OrderBy(n => n, StringComparer.CurrentCultureIgnoreCase)
-                             .ToList();
-        return names;
+        return Directory.EnumerateFiles(dir, StringTable.Str49())
+                        .Select(ReadProfile).Where(p => p is not null)
+                        .Select(p => p!.Name).Where(n => !string.IsNullOrWhiteSpace(n))
+                        .Distinct(StringComparer.OrdinalIgnoreCase)
+                        .OrderBy(n => n, StringComparer.CurrentCultureIgnoreCase)
+                        .ToList();
     }
 
     /// <summary>
@@ -227,11 +221,11 @@ public sealed class DeckProfile
     {
         // Also creates the profiles folder on first run, because the enumeration below needs it to
         // exist.
-        Directory.CreateDirectory(OldRootDir);
+        Directory.CreateDirectory(ProfilesFolder);
 
         // Only files directly in the folder are listed, so per-target subfolders are left alone;
         // ToList fixes the list before files are deleted inside the loop.
-        foreach (var file in Directory.EnumerateFiles(OldRootDir, StringTable.Str49()).ToList())
+        foreach (var file in Directory.EnumerateFiles(ProfilesFolder, StringTable.Str49()).ToList())
         {
             // Unreadable files are skipped and stay where they are.
             var p = ReadProfile(file); if (p is null) continue;
@@ -264,7 +258,7 @@ public sealed class DeckProfile
     private static string ReadText(string file) =>
         File.Exists(file) ? File.ReadAllText(file).Trim() : StringTable.Str3();
 
-    private static string ProfileDir(string target) => Path.Combine(OldRootDir, NormalizeTarget(target));
+    private static string ProfileDir(string target) => Path.Combine(ProfilesFolder, NormalizeTarget(target));
     private static string LegacyProfileFile => Path.Combine(RootDir, StringTable.Str44());
 
     /// <summary>
@@ -301,8 +295,8 @@ public sealed class DeckProfile
     /// </summary>
     private static string ProfileFile(string target, string name)
     {
-        var c = Path.GetInvalidFileNameChars();
-        var safe = new string(name.Trim().Select(ch => c.Contains(ch) ? '_' : ch).ToArray()).Trim();
+        var invalid = Path.GetInvalidFileNameChars();
+        var safe = new string(name.Trim().Select(ch => invalid.Contains(ch) ? '_' : ch).ToArray()).Trim();
         if (safe.Length == 0) safe = StringTable.Str55();
         return Path.Combine(ProfileDir(target), safe + StringTable.Str56());
     }
