@@ -110,48 +110,48 @@ public sealed partial class AtemLink : IDisposable
     private bool Run(Action action) { try { action(); return true; } catch (Exception ex) when (ex is COMException or InvalidOperationException) { lock (_gate) _commands.Clear(); Failed?.Invoke(ex.Message); return false; } }
 
     /// <summary>
-    /// The first mix-effect block is returned through me and stays referenced for the caller; every
-    /// other COM object obtained here is released.
+    /// The first mix-effect block is returned through mixEffect and stays referenced for the caller;
+    /// every other COM object obtained here is released.
     /// </summary>
-    private AtemDevice Read(IIntegerProperties api, out IPropertyAccessor? me)
+    private AtemDevice Read(IIntegerProperties api, out IPropertyAccessor? mixEffect)
     {
         Check(api.GetString(out var product));
         var inputs = new List<AtemInput>();
-        var iid = InputIteratorId;
-        if (api.GetObjectHandle(ref iid, out var raw) >= 0 && raw != IntPtr.Zero)
+        var inputIid = InputIteratorId;
+        if (api.GetObjectHandle(ref inputIid, out var raw) >= 0 && raw != IntPtr.Zero)
         {
             var iterator = (IStringPropertiesProvider)Marshal.GetTypedObjectForIUnknown(raw, typeof(IStringPropertiesProvider));
             // Returns 0 while it yields another input; an unreadable name becomes empty.
-            while (iterator.GetStringProperties(out var unk) == 0 && unk is not null)
+            while (iterator.GetStringProperties(out var input) == 0 && input is not null)
             {
-                unk.GetInt64(out var id);
-                string name = unk.GetString(out var value) >= 0 ? value : "";
+                input.GetInt64(out var id);
+                string name = input.GetString(out var value) >= 0 ? value : "";
                 inputs.Add(new AtemInput(id, name ?? ""));
-                Marshal.ReleaseComObject(unk);
+                Marshal.ReleaseComObject(input);
             }
             Marshal.Release(raw);
         }
-        me = null;
-        int meCount = 0, dsk = 0;
-        var mid = MixEffectIteratorId;
-        if (api.GetObjectHandle(ref mid, out raw) >= 0 && raw != IntPtr.Zero)
+        mixEffect = null;
+        int mixEffects = 0, upstreamKeys = 0;
+        var mixEffectIid = MixEffectIteratorId;
+        if (api.GetObjectHandle(ref mixEffectIid, out raw) >= 0 && raw != IntPtr.Zero)
         {
             var iterator = (IPropertyAccessorProvider)Marshal.GetTypedObjectForIUnknown(raw, typeof(IPropertyAccessorProvider));
-            while (iterator.GetPropertyAccessor(out var unk) == 0 && unk is not null)
+            while (iterator.GetPropertyAccessor(out var block) == 0 && block is not null)
             {
-                meCount++;
+                mixEffects++;
                 // Only the first block is kept and supplies the upstream key count; further blocks
                 // are counted and released.
-                if (me is null)
+                if (mixEffect is null)
                 {
-                    me = unk;
-                    var kid = UpstreamKeyIteratorId;
-                    if (me.GetObjectHandle(ref kid, out var upstreamRaw) >= 0)
+                    mixEffect = block;
+                    var upstreamKeyIid = UpstreamKeyIteratorId;
+                    if (mixEffect.GetObjectHandle(ref upstreamKeyIid, out var upstreamRaw) >= 0)
                     {
-                        if (upstreamRaw != IntPtr.Zero) dsk = CountIterator<IIntPtrGetter>(upstreamRaw);
+                        if (upstreamRaw != IntPtr.Zero) upstreamKeys = CountIterator<IIntPtrGetter>(upstreamRaw);
                     }
                 }
-                else Marshal.ReleaseComObject(unk);
+                else Marshal.ReleaseComObject(block);
             }
             Marshal.Release(raw);
         }
@@ -165,10 +165,10 @@ public sealed partial class AtemLink : IDisposable
             Marshal.Release(raw);
         }
         // These use the GUID declared on each type argument; a failed or null handle counts as 0.
-        int dskCount = CountIterator<IPointerGetter>(api);
-        int media = CountIterator<IIntPtrProvider>(api);
-        int mv = CountIterator<IPointerProvider>(api);
-        int hd = CountIterator<IIntPtrSource>(api);
+        int downstreamKeys = CountIterator<IPointerGetter>(api);
+        int mediaPlayers = CountIterator<IIntPtrProvider>(api);
+        int multiViews = CountIterator<IPointerProvider>(api);
+        int hyperDecks = CountIterator<IIntPtrSource>(api);
         int superSource = CountIterator<IIntPtrRetriever>(api);
         // A successful QueryInterface means the feature exists; ReleaseAndTrue drops the reference
         // it added so the expression stays true.
@@ -176,7 +176,7 @@ public sealed partial class AtemLink : IDisposable
         int classicAudio = CountIterator<IPointerSource>(api);
         bool hasRecord = QueryUnknown(api, RecordAvId, out raw) && ReleaseAndTrue(raw);
         bool hasStream = QueryUnknown(api, StreamAvId, out raw) && ReleaseAndTrue(raw);
-        return new AtemDevice { Product = product ?? "", Inputs = inputs, MixEffects = meCount, UpstreamKeys = dsk, DownstreamKeys = dskCount, MediaPlayers = media, MultiViews = mv, HyperDecks = hd, MacroSlots = macroCount, SuperSourceBoxes = superSource, Fairlight = hasFairlight, ClassicAudio = classicAudio > 0, Record = hasRecord, Stream = hasStream };
+        return new AtemDevice { Product = product ?? "", Inputs = inputs, MixEffects = mixEffects, UpstreamKeys = upstreamKeys, DownstreamKeys = downstreamKeys, MediaPlayers = mediaPlayers, MultiViews = multiViews, HyperDecks = hyperDecks, MacroSlots = macroCount, SuperSourceBoxes = superSource, Fairlight = hasFairlight, ClassicAudio = classicAudio > 0, Record = hasRecord, Stream = hasStream };
 
         bool ReleaseAndTrue(nint value) { if (value != IntPtr.Zero) Marshal.Release(value); return true; }
     }

@@ -14,10 +14,6 @@ using System.Runtime.CompilerServices;
 
 namespace CalneDex.Rmc260.Deck
 {
-    using System;
-    using System.Runtime.InteropServices;
-    using System.Runtime.CompilerServices;
-
     /// <summary>
     /// Managed code implements this interface and passes it to IPropertyAccessor.Subscribe, and the
     /// runtime exposes the object to native code through a COM callable wrapper. It is public,
