@@ -251,9 +251,8 @@ public sealed class AnalyzerSession : IDisposable
             if (payload is null) return;
             // The repeat stops itself at the first refused send, for example after disarming or
             // disconnecting.
-            if (!TryTransmit(payload, _repeatReason, out var stopReason))
+            if (!TryTransmit(payload, _repeatReason, out string _))
             {
-                _ = stopReason;
                 StopRepeat();
             }
         }, null, interval, interval);

@@ -156,9 +156,9 @@ internal sealed class PanelCanvas : FrameworkElement
 {
     public PanelCanvas()
     {
-        // Fixed 1080 by 470 size that the absolute caption coordinates below assume.
-        Width = 1080d;
-        Height = 470d;
+        // The catalog's fixed canvas size, which the absolute caption coordinates below assume.
+        Width = PanelCatalog.CanvasWidth;
+        Height = PanelCatalog.CanvasHeight;
         // Not hit-testable, so clicks pass through to the controls layered over it.
         IsHitTestVisible = false;
     }

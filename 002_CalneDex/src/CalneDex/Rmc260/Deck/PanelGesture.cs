@@ -81,11 +81,11 @@ public readonly struct PanelGesture : System.IEquatable<PanelGesture>
 	private bool AppendMembers(System.Text.StringBuilder builder)
 	{
 		builder.Append(StringTable.Str73());
-		builder.Append((object)Key);
+		builder.Append(Key);
 		builder.Append(StringTable.Str74());
-		builder.Append((object)ControlId);
+		builder.Append(ControlId);
 		builder.Append(StringTable.Str75());
-		builder.Append((object)ActionName);
+		builder.Append(ActionName);
 		return true;
 	}
 
@@ -114,7 +114,7 @@ public readonly struct PanelGesture : System.IEquatable<PanelGesture>
 	/// </summary>
 	public override bool Equals(object obj)
 	{
-		return obj is PanelGesture && Equals((PanelGesture)obj);
+		return obj is PanelGesture other && Equals(other);
 	}
 
 	public bool Equals(PanelGesture other)

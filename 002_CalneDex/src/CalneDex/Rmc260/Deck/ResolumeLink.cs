@@ -93,7 +93,7 @@ public sealed class ResolumeLink : IDisposable
     {
         lock (sync)
         {
-            unchecked { Interlocked.Increment(ref generation); }
+            Interlocked.Increment(ref generation);
             connected = false;
             cancel?.Cancel();
         }
@@ -136,8 +136,8 @@ public sealed class ResolumeLink : IDisposable
                 }
                 // The invariant culture keeps a '.' decimal point; "0.###" turns 0.12345 into
                 // "0.123" and 1.0 into "1".
-                var f = value.ToString("0.###", CultureInfo.InvariantCulture);
-                await SendAsync("{\"action\":\"set\",\"parameter\":" + Quote("/composition/opacity") + ",\"value\":" + f + "}", true);
+                var text = value.ToString("0.###", CultureInfo.InvariantCulture);
+                await SendAsync("{\"action\":\"set\",\"parameter\":" + Quote("/composition/opacity") + ",\"value\":" + text + "}", true);
             }
         }
         finally
@@ -284,10 +284,10 @@ public sealed class ResolumeLink : IDisposable
                 if (code == S.Rs("\uAF7A\uF4E2\uE144\uA1DF\uF4F2\uE13C\uF56E") || code == S.Rs("\uAF7A\uF4E2\uE144\uA1DF\uF4F2\uE13C\uF56E"))
                 {
                     if (current is null || !root.TryGetProperty("path", out var pathEl)) return;
-                    var p = pathEl.GetString() ?? "";
+                    var path = pathEl.GetString() ?? "";
                     if (!root.TryGetProperty("value", out var val)) return;
                     // Updated is raised only when TryUpdate reports a change to the stored show.
-                    if (ResolumeCatalog.TryUpdate(current, p, val, out _))
+                    if (ResolumeCatalog.TryUpdate(current, path, val, out _))
                         Updated?.Invoke(current);
                     return;
                 }
