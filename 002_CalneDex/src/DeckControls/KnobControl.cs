@@ -11,28 +11,28 @@ namespace DeckControls
 {
 	internal sealed class KnobControl : ControlElement
 	{
-		public KnobControl(CalneDex.Rmc260.Core.ControlDefinition definition)
+		public KnobControl(ControlDefinition definition)
 			: base(definition)
 		{
 		}
 
-		protected override void OnRender(System.Windows.Media.DrawingContext dc)
+		protected override void OnRender(DrawingContext dc)
 		{
 			// Using the smaller side keeps the circle inside the element, and the 2-pixel inset
 			// leaves room for the pen.
-			double diameter = System.Math.Min(base.ActualWidth, base.ActualHeight);
-			System.Windows.Point center = new System.Windows.Point(base.ActualWidth / 2.0, base.ActualHeight / 2.0);
-			dc.DrawEllipse(BrushFactory.CreateFrozenBrush(44, 44, 44), new System.Windows.Media.Pen(BrushFactory.CreateFrozenBrush(106, 106, 106), 2.0), center, diameter / 2.0 - 2.0, diameter / 2.0 - 2.0);
+			double diameter = Math.Min(ActualWidth, ActualHeight);
+			Point center = new Point(ActualWidth / 2.0, ActualHeight / 2.0);
+			dc.DrawEllipse(BrushFactory.CreateFrozenBrush(44, 44, 44), new Pen(BrushFactory.CreateFrozenBrush(106, 106, 106), 2.0), center, diameter / 2.0 - 2.0, diameter / 2.0 - 2.0);
 			// The pointer always points straight up, because nothing in the state rotates it.
-			System.Windows.Point pointerEnd = new System.Windows.Point(center.X, center.Y - (diameter / 2.0 - 8.0));
-			dc.DrawLine(new System.Windows.Media.Pen(BrushFactory.CreateFrozenBrush(230, 230, 230), 2.0), center, pointerEnd);
-			System.Windows.Media.Brush lampBrush = ((!base.GetState().GetLit()) ? (base.GetState().GetPressed() ? this.GetFaceBrush() : BrushFactory.CreateFrozenBrush(110, 110, 110)) : BrushFactory.CreateFrozenBrush(30, 168, 104));
-			dc.DrawEllipse(lampBrush, null, new System.Windows.Point(base.ActualWidth - 6.0, 6.0), 3.5, 3.5);
-			if (base.GetState().GetBlinking() || base.GetState().GetArmed())
+			Point pointerEnd = new Point(center.X, center.Y - (diameter / 2.0 - 8.0));
+			dc.DrawLine(new Pen(BrushFactory.CreateFrozenBrush(230, 230, 230), 2.0), center, pointerEnd);
+			Brush lampBrush = ((!GetState().GetLit()) ? (GetState().GetPressed() ? GetFaceBrush() : BrushFactory.CreateFrozenBrush(110, 110, 110)) : BrushFactory.CreateFrozenBrush(30, 168, 104));
+			dc.DrawEllipse(lampBrush, null, new Point(ActualWidth - 6.0, 6.0), 3.5, 3.5);
+			if (GetState().GetBlinking() || GetState().GetArmed())
 			{
 				// The ring is gold whenever GetArmed() is true, even if GetBlinking() is also set. Otherwise it is
 				// white.
-				dc.DrawEllipse(null, new System.Windows.Media.Pen(base.GetState().GetArmed() ? BrushFactory.CreateFrozenBrush(226, 192, 68) : BrushFactory.CreateFrozenBrush(240, 240, 240), 1.6), center, diameter / 2.0 - 1.0, diameter / 2.0 - 1.0);
+				dc.DrawEllipse(null, new Pen(GetState().GetArmed() ? BrushFactory.CreateFrozenBrush(226, 192, 68) : BrushFactory.CreateFrozenBrush(240, 240, 240), 1.6), center, diameter / 2.0 - 1.0, diameter / 2.0 - 1.0);
 			}
 		}
 	}
