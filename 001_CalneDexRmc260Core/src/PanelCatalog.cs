@@ -35,11 +35,11 @@ public static class PanelCatalog
 
         // The wipe captions pair with USER 1 to 9 by position. The loop reads nine entries, so
         // this array must keep at least nine.
-        var uw = new[] { "L TO R", "U TO D", "DUAL L/R", "DUAL U/D", "SQUARE", "HEART", "REV", "BD MODE", "BD COLOR" };
+        var wipes = new[] { "L TO R", "U TO D", "DUAL L/R", "DUAL U/D", "SQUARE", "HEART", "REV", "BD MODE", "BD COLOR" };
         // USER buttons sit 50 apart starting at x 16, so USER 9 lands at 16 + 8*50 = 416 and USER
         // SAVE follows at 466.
         for (var i = 0; i < 9; i++)
-            Add(new ControlDefinition { Id = $"user.{i + 1}", Name = $"USER {i + 1}", Sublabel = uw[i],
+            Add(new ControlDefinition { Id = $"user.{i + 1}", Name = $"USER {i + 1}", Sublabel = wipes[i],
                 Group = "User Memory / WIPE", Kind = ControlKind.Button, Face = FaceRole.User,
                 X = 16 + i * 50, Y = 46, W = 46, H = 34,
                 Note = "Tlačidlo USER slúži na vyvolanie pamäte. Pri zapnutom USER WIPE nesie wipe funkciu vypísanú nad tlačidlom. Poradie wipe textov je podľa fotografie čelného panela." });

@@ -2206,7 +2206,7 @@ public partial class MainWindow : Window
         if (target.StartsWith(StringTable.GetString819(), StringComparison.Ordinal) && target.Length == 9)
         {
             var bus = target[^1] - 'a';
-            if (bus < 0 || bus >= 7) return 100;
+            if (bus < 0 || bus >= _busVolumes.Length) return 100;
             return _busVolumes[bus];
         }
         var tile = _vmixTiles.FirstOrDefault(item => item.Number == tileNumber);
@@ -2232,7 +2232,7 @@ public partial class MainWindow : Window
         if (target.StartsWith(StringTable.GetString819(), StringComparison.Ordinal) && target.Length == 9)
         {
             var bus = target[^1] - 'a';
-            if (bus >= 0 && bus < 7) _busVolumes[bus] = value;
+            if (bus >= 0 && bus < _busVolumes.Length) _busVolumes[bus] = value;
             return;
         }
         var tile = _vmixTiles.FirstOrDefault(item => item.Number == tileNumber);
