@@ -5,7 +5,6 @@
  */
 using System.IO;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 
 namespace CalneDex.Rmc260.Deck;
 

@@ -1,9 +1,6 @@
 /*
  * Holds a named macro as an ordered list of step strings, both defaulting empty.
  */
-using System.Windows;
-using CalneDex.Rmc260.Core;
-
 namespace CalneDex.Rmc260.Deck;
 
 public sealed class DeckMacro

@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
-using DeckControls;
 
 namespace CalneDex.Rmc260.Deck;
 
