@@ -60,7 +60,7 @@ public sealed partial class AtemLink
                 }
                 double? fader;
                 lock (_gate) { fader = _pendingFader; _pendingFader = null; }
-                if (fader is double position) Run(() => Check(_mixEffect!.SetDouble(position)));
+                if (fader is double position) Run(() => Check(_mixEffect!.SetTransitionPosition(position)));
                 if (Interlocked.Exchange(ref _mixChangedSignal, 0) == 1) ReadMix();
             }
         }

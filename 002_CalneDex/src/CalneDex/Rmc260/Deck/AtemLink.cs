@@ -83,11 +83,11 @@ public sealed partial class AtemLink : IDisposable
     /// Each command only queues a call on the block held in _mixEffect; Check throws when that call
     /// returns a negative result.
     /// </summary>
-    public void Cut() => Queue(() => Check(_mixEffect!.Commit()));
-    public void Auto() => Queue(() => Check(_mixEffect!.Reset()));
+    public void Cut() => Queue(() => Check(_mixEffect!.PerformCut()));
+    public void Auto() => Queue(() => Check(_mixEffect!.PerformAutoTransition()));
     public void FadeToBlack() => Queue(() => Check(_mixEffect!.PerformFadeToBlack()));
-    public void Program(long input) => Queue(() => Check(_mixEffect!.SetInt64(input)));
-    public void Preview(long input) => Queue(() => Check(_mixEffect!.WriteInt64(input)));
+    public void Program(long input) => Queue(() => Check(_mixEffect!.SetProgramInput(input)));
+    public void Preview(long input) => Queue(() => Check(_mixEffect!.SetPreviewInput(input)));
     public void Fader(int position)
     {
         // Maps a 0 to 4095 position onto 0 to 1 and clamps the rest: 2048 gives about 0.5, 5000
@@ -115,17 +115,17 @@ public sealed partial class AtemLink : IDisposable
     /// </summary>
     private AtemDevice Read(IIntegerProperties api, out IPropertyAccessor? mixEffect)
     {
-        Check(api.GetString(out var product));
+        Check(api.GetProductName(out var product));
         var inputs = new List<AtemInput>();
         var inputIid = InputIteratorId;
-        if (api.GetObjectHandle(ref inputIid, out var raw) >= 0 && raw != IntPtr.Zero)
+        if (api.CreateIterator(ref inputIid, out var raw) >= 0 && raw != IntPtr.Zero)
         {
             var iterator = (IStringPropertiesProvider)Marshal.GetTypedObjectForIUnknown(raw, typeof(IStringPropertiesProvider));
             // Returns 0 while it yields another input; an unreadable name becomes empty.
             while (iterator.GetStringProperties(out var input) == 0 && input is not null)
             {
-                input.GetInt64(out var id);
-                string name = input.GetString(out var value) >= 0 ? value : "";
+                input.GetInputId(out var id);
+                string name = input.GetName(out var value) >= 0 ? value : "";
                 inputs.Add(new AtemInput(id, name ?? ""));
                 Marshal.ReleaseComObject(input);
             }
@@ -134,7 +134,7 @@ public sealed partial class AtemLink : IDisposable
         mixEffect = null;
         int mixEffects = 0, upstreamKeys = 0;
         var mixEffectIid = MixEffectIteratorId;
-        if (api.GetObjectHandle(ref mixEffectIid, out raw) >= 0 && raw != IntPtr.Zero)
+        if (api.CreateIterator(ref mixEffectIid, out raw) >= 0 && raw != IntPtr.Zero)
         {
             var iterator = (IPropertyAccessorProvider)Marshal.GetTypedObjectForIUnknown(raw, typeof(IPropertyAccessorProvider));
             while (iterator.GetPropertyAccessor(out var block) == 0 && block is not null)
@@ -146,7 +146,7 @@ public sealed partial class AtemLink : IDisposable
                 {
                     mixEffect = block;
                     var upstreamKeyIid = UpstreamKeyIteratorId;
-                    if (mixEffect.GetObjectHandle(ref upstreamKeyIid, out var upstreamRaw) >= 0)
+                    if (mixEffect.CreateIterator(ref upstreamKeyIid, out var upstreamRaw) >= 0)
                     {
                         if (upstreamRaw != IntPtr.Zero) upstreamKeys = CountIterator<IIntPtrGetter>(upstreamRaw);
                     }
@@ -184,7 +184,7 @@ public sealed partial class AtemLink : IDisposable
     private static int CountIterator<T>(IIntegerProperties api) where T : class
     {
         var id = typeof(T).GUID;
-        if (api.GetObjectHandle(ref id, out var raw) < 0 || raw == IntPtr.Zero) return 0;
+        if (api.CreateIterator(ref id, out var raw) < 0 || raw == IntPtr.Zero) return 0;
         return CountIterator<T>(raw);
     }
     private static int CountIterator<T>(nint raw) where T : class
@@ -207,12 +207,12 @@ public sealed partial class AtemLink : IDisposable
     private void ReadMix()
     {
         if (_mixEffect is null) return;
-        if (_mixEffect.GetInt64(out long program) < 0 || _mixEffect.ReadInt64(out long preview) < 0) return;
+        if (_mixEffect.GetProgramInput(out long program) < 0 || _mixEffect.GetPreviewInput(out long preview) < 0) return;
         bool busy = false;
         // Busy when inTx or the fade status reads non-zero, a failed query leaving that part
         // false: program 1, preview 2 and inTx 1 give AtemMix(1, 2, true).
-        if (_mixEffect.QueryInt32(out int inTx) >= 0 && inTx != 0) busy = true;
-        if (_mixEffect.GetIndex(out int fadeStatus) >= 0 && fadeStatus != 0) busy = true;
+        if (_mixEffect.GetInTransition(out int inTx) >= 0 && inTx != 0) busy = true;
+        if (_mixEffect.GetFadeToBlackStatus(out int fadeStatus) >= 0 && fadeStatus != 0) busy = true;
         MixChanged?.Invoke(new AtemMix(program, preview, busy));
     }
 

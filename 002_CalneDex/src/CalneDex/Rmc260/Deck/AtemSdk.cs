@@ -55,8 +55,8 @@ namespace DeckControls
     }
     /// <summary>
     /// Slots are matched by position in the native vtable, so methods here must not be reordered,
-    /// removed or inserted mid-list. Pairs with the same signature, such as GetInt64 and ReadInt64,
-    /// are still distinct slots and are not interchangeable.
+    /// removed or inserted mid-list. Pairs with the same signature, such as GetProgramInput and
+    /// GetPreviewInput, are still distinct slots and are not interchangeable.
     /// </summary>
     [ComImport,
     Guid("1F0A8C19-B39B-4B50-800B-63BC459FE6D5"),
@@ -64,13 +64,13 @@ namespace DeckControls
     internal interface IPropertyAccessor
     {
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int GetInt64(out long value);
+        int GetProgramInput(out long value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int SetInt64(long value);
+        int SetProgramInput(long value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int ReadInt64(out long value);
+        int GetPreviewInput(out long value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int WriteInt64(long value);
+        int SetPreviewInput(long value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int GetInt32(out int value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
@@ -78,19 +78,15 @@ namespace DeckControls
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int SetInt32(int value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int Reset();
-        /// <summary>
-        /// Commit is its own slot. Whether Set calls need it before they take effect is not visible
-        /// from these declarations.
-        /// </summary>
+        int PerformAutoTransition();
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int Commit();
+        int PerformCut();
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int GetState(out int value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int GetDouble(out double value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int SetDouble(double value);
+        int SetTransitionPosition(double value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int GetUInt32(out uint value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
@@ -102,11 +98,11 @@ namespace DeckControls
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int QueryUInt32(out uint value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int QueryInt32(out int value);
+        int GetInTransition(out int value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int WriteInt32(int value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int GetIndex(out int value);
+        int GetFadeToBlackStatus(out int value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int ReadIndex(out int value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
@@ -121,7 +117,7 @@ namespace DeckControls
         /// convert it to an object and release it.
         /// </summary>
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int GetObjectHandle(ref Guid iid, out IntPtr handle);
+        int CreateIterator(ref Guid iid, out IntPtr handle);
         /// <summary>
         /// The runtime keeps one callable wrapper per managed object, so passing the same callback
         /// instance to Unsubscribe gives the native side the same pointer it was subscribed with.
@@ -196,7 +192,7 @@ namespace DeckControls
         /// The marshaller copies the returned BSTR into a managed string and frees the native copy.
         /// </summary>
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int GetString([MarshalAs(UnmanagedType.BStr)] out string value);
+        int GetProductName([MarshalAs(UnmanagedType.BStr)] out string value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int GetInt32(out int value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
@@ -288,11 +284,11 @@ namespace DeckControls
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int GetTimeout(out int value);
         /// <summary>
-        /// Works like the accessor's GetObjectHandle: the GUID chooses the interface, and the
+        /// Works like the accessor's CreateIterator: the GUID chooses the interface, and the
         /// caller owns the raw pointer returned.
         /// </summary>
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int GetObjectHandle(ref Guid iid, out IntPtr handle);
+        int CreateIterator(ref Guid iid, out IntPtr handle);
         /// <summary>
         /// SetHandle and ReleaseHandle take raw pointers that the runtime does not reference-count,
         /// so the caller and the native side must agree on who keeps each handle alive.
@@ -322,7 +318,7 @@ namespace DeckControls
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int SetString([MarshalAs(UnmanagedType.BStr)] string value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int GetString([MarshalAs(UnmanagedType.BStr)] out string value);
+        int GetName([MarshalAs(UnmanagedType.BStr)] out string value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int WriteString([MarshalAs(UnmanagedType.BStr)] string value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
@@ -352,7 +348,7 @@ namespace DeckControls
         [MethodImpl(MethodImplOptions.PreserveSig)]
         int GetLimit(out int value);
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        int GetInt64(out long value);
+        int GetInputId(out long value);
     }
     /// <summary>
     /// Returns an IPropertyAccessor wrapped by the runtime. That interface is the one that takes
