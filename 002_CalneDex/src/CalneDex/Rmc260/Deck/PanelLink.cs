@@ -132,21 +132,21 @@ namespace CalneDex.Rmc260.Deck
                     return;
                 lampFrame[3] = (byte)((((preview & 0x0F) << 4)) | (program & 0x0F));
                 lampFrame[6] = userByte;
-                byte program4 = 0;
-                if (dsk) program4 |= 0x08;
-                if (key1) program4 |= 0x10;
-                if (key2) program4 |= 0x80;
-                lampFrame[7] = program4;
+                byte byte7 = 0;
+                if (dsk) byte7 |= 0x08;
+                if (key1) byte7 |= 0x10;
+                if (key2) byte7 |= 0x80;
+                lampFrame[7] = byte7;
 
-                byte now5 = lampBase[5];
-                if (logo) now5 |= 0x08;
-                if (pvwKey2) now5 |= 0x80;
-                lampFrame[5] = now5;
+                byte byte5 = lampBase[5];
+                if (logo) byte5 |= 0x08;
+                if (pvwKey2) byte5 |= 0x80;
+                lampFrame[5] = byte5;
 
-                byte now8 = lampBase[8];
-                if (pvwDsk) now8 |= 0x02;
-                if (pvwKey1) now8 |= 0x04;
-                lampFrame[8] = now8;
+                byte byte8 = lampBase[8];
+                if (pvwDsk) byte8 |= 0x02;
+                if (pvwKey1) byte8 |= 0x04;
+                lampFrame[8] = byte8;
             }
         }
 

@@ -12,7 +12,7 @@ namespace CalneDex.Rmc260.Deck;
 
 public partial class SettingsWindow : Window
 {
-    string downloadUrl = "";
+    string _downloadUrl = "";
 
     public SettingsWindow() {
         InitializeComponent();
@@ -37,7 +37,7 @@ public partial class SettingsWindow : Window
         UpdateButton.IsEnabled = false;
         var update = await UpdateCheck.LookAsync(AppSettings.Current.UpdateUrl);
         StatusText.Text = update.Message;
-        downloadUrl = update.DownloadUrl;
+        _downloadUrl = update.DownloadUrl;
         DownloadButton.IsEnabled = update.Available;
         UpdateButton.IsEnabled = true;
     }
@@ -45,7 +45,7 @@ public partial class SettingsWindow : Window
     async void OnDownloadClick(object sender, RoutedEventArgs args) {
         DownloadButton.IsEnabled = false;
         try {
-            StatusText.Text = UiText.T("Uložené: ", "Saved: ") + await UpdateCheck.DownloadAsync(downloadUrl);
+            StatusText.Text = UiText.T("Uložené: ", "Saved: ") + await UpdateCheck.DownloadAsync(_downloadUrl);
         }
         catch (Exception e) when (e is HttpRequestException or TaskCanceledException or InvalidOperationException or IOException) {
             StatusText.Text = e.Message;
